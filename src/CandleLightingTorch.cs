@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Torch that lights the held candle when activated; it starts inactive.
+/// </summary>
+public class CandleLightingTorch : ToggleObject
+{
+	public GameObject candleRadialLight;
+	
+
+	void Start()
+	{
+		toggleState = ToggleState.INACTIVE;
+		
+	}
+
+	public override void Activate()
+	{
+		Debug.Log("$ACTIVATE Torch$");
+		toggleState = ToggleState.ACTIVE;
+
+		// Only a held object whose name contains "CANDLE" is lit, and it must carry a
+		// HoldableCandle component.
+		if (ToolBox.playerInteractions.isHoldingPuzzleObject == true && ToolBox.playerInteractions.puzzleObjectHolding.name.ToUpper().Contains("CANDLE") == true)
+		{
+			// turn on lights
+			if (candleRadialLight != null)
+			{
+				candleRadialLight.SetActive(true);
+			}
+			ToolBox.playerInteractions.puzzleObjectHolding.GetComponent<HoldableCandle>().CandleOn();
+		}
+	}
+}

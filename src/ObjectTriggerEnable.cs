@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ObjectTriggerEnable : MonoBehaviour
+{
+	public GameObject gameObj;
+
+	void OnTriggerEnter2D(Collider2D colliderObj)
+	{
+		if (colliderObj.name.ToUpper().Contains("PLAYER") && gameObj != null && !gameObj.activeInHierarchy)
+		{
+			gameObj.SetActive(true);
+		}
+	}
+}
