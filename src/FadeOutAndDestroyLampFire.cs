@@ -77,19 +77,14 @@ public class FadeOutAndDestroyLampFire : MonoBehaviour
 
 
 
-	/// <summary>
-	/// currentTime advances once per child per frame, so with 4 children and fadeDuration 3 the
-	/// fade ends after about 0.75 seconds.
-	/// </summary>
 	void Update() 
 	{
 		Transform[] children = gameObject.GetComponentsInChildren<Transform>();
+		if (isFading == true) currentTime += Time.deltaTime;
 		foreach(Transform child in children) 
 		{
 			if(isFading == true)
 			{
-				currentTime += Time.deltaTime;
-				
 				if (currentTime <= fadeDuration)
 				{
 					fadeValue = 1.0f - (currentTime / fadeDuration);
@@ -98,9 +93,8 @@ public class FadeOutAndDestroyLampFire : MonoBehaviour
 					child.gameObject.GetComponent<Renderer>().material.SetColor("_Color", new Color(1f, 1f, 1f, fadeValue));
 				}
 
-				// fadeValue is only written while currentTime <= fadeDuration, and that formula
-				// never drops below zero.
-				if (fadeValue < 0.0f)
+				// Once the fade has run its length the fire is hidden.
+				if (currentTime >= fadeDuration)
 				{
 					child.gameObject.SetActive(false);
 					AudioController.Stop("fire_ambience");

@@ -299,6 +299,12 @@ public class GameGUI : MonoBehaviour
 		googlePlayButton.SetActive(true);
 	}
 
+	void Update()
+	{
+		// The Android back key arrives as Escape.
+		if(Input.GetKeyDown(KeyCode.Escape)) ToggleExitGamePanel();
+	}
+
 	void OnGUI()
 	{
 	}

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Hands the key to the player when they stand between x 69.0 and 69.3, facing left, in the NORMAL
-/// state.
+/// Hands the key to the player when they stand between x 69.0 and 69.3, facing left, in the IDLE
+/// (standing still) state.
 /// </summary>
 public class Level6KeyEvent : MonoBehaviour 
 {
@@ -21,7 +21,7 @@ public class Level6KeyEvent : MonoBehaviour
 				// hasDisappeared keeps the handover to one time.
 				if (colliderObj.transform.position.x <= 69.3f &&
 					colliderObj.GetComponent<PlayerAnimator>().currentDirectionFacing == DirectionFacing.LEFT && 
-				    ToolBox.playerController.raycastController.State == PlayerStates.NORMAL && hasDisappeared == false)
+				    ToolBox.playerController.raycastController.State == CharacterState.IDLE && hasDisappeared == false)
 				{
 					keyObj.GetComponent<Rigidbody2D>().isKinematic = false;
 					keyObj.GetComponent<PuzzleObject>().playerCanPickUp = true;

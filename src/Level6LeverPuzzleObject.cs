@@ -34,7 +34,7 @@ public class Level6LeverPuzzleObject : ToggleObject {
 			// Every lever instance needs all three lever references set; a lever without them
 			// plays its sound and animation but never checks or resets the puzzle.
 			if(leverOne != null && leverTwo != null && leverThree != null) {
-				if(!activatedOutOfOrder && leverTwo.GetComponent<Level6LeverPuzzleObject>().toggleState == ToggleState.ACTIVE && leverTwo.GetComponent<Level6LeverPuzzleObject>().toggleState == ToggleState.ACTIVE) {
+				if(!activatedOutOfOrder && leverOne.GetComponent<Level6LeverPuzzleObject>().toggleState == ToggleState.ACTIVE && leverTwo.GetComponent<Level6LeverPuzzleObject>().toggleState == ToggleState.ACTIVE) {
 					StartCoroutine("PauseThenDeactiveLevers");
 				}
 				else if(activatedOutOfOrder && leverOne.GetComponent<Level6LeverPuzzleObject>().toggleState == ToggleState.ACTIVE && leverTwo.GetComponent<Level6LeverPuzzleObject>().toggleState == ToggleState.ACTIVE && leverThree.GetComponent<Level6LeverPuzzleObject>().toggleState == ToggleState.ACTIVE) {

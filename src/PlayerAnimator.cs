@@ -51,7 +51,7 @@ public class PlayerAnimator : MonoBehaviour
         {
             // The branches are ordered by priority: swimming beats double jumping, which beats
             // airborne, which beats running, which beats idle.
-            if (ToolBox.playerController.raycastController.IsSwimming == true && ToolBox.playerController.verticalTrajectoryState == VerticalTrajectoryState.FALLING)
+            if (ToolBox.playerController.raycastController.IsSwimming == true)
             {
                 this.animator.SetBool("isBlinking", false);
                 this.animator.SetBool("isJumping", false);

@@ -100,6 +100,13 @@ public class PlayerController : MonoBehaviour {
 		if(ToolBox.gameManager.isPaused)
 			return;
 
+		// On-screen buttons: held left/right walk, a jump press jumps once (JUMP_PROCESSED marks it used).
+		raycastController.guiDirection = (ToolBox.gameGUI.IsJoystickStateSet(JoystickGUIState.RIGHT_PRESSED) ? 1 : 0) - (ToolBox.gameGUI.IsJoystickStateSet(JoystickGUIState.LEFT_PRESSED) ? 1 : 0);
+		if(ToolBox.gameGUI.IsJoystickStateSet(JoystickGUIState.JUMP_PRESSED) && !ToolBox.gameGUI.IsJoystickStateSet(JoystickGUIState.JUMP_PROCESSED)){
+			raycastController.guiJump = true;
+			ToolBox.gameGUI.SetJoystickState(JoystickGUIState.JUMP_PROCESSED);
+		}
+
 		// Jumping in water sets a fixed upward speed of 5 each physics step while the key is held,
 		// rather than a single jump impulse.
 		if(Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.UpArrow) || ToolBox.gameGUI.IsJoystickStateSet(JoystickGUIState.JUMP_PRESSED)){
@@ -267,6 +274,9 @@ public class PlayerController : MonoBehaviour {
 			ToolBox.playerController.raycastController.stun = StunType.STOP_INPUT_ONLY;
 			ToolBox.playerController.raycastController.Stun(colliderObj.gameObject.GetComponent<BounceBackObject>().stunTime);
 			hurtStunTime = colliderObj.gameObject.GetComponent<BounceBackObject>().stunTime;
+			// A spike hit fails level 4's skill goal, kept by the SkillAccomplishedCheck on the exit door.
+			SkillAccomplishedCheck skillCheck = FindObjectOfType<SkillAccomplishedCheck>();
+			if(skillCheck != null) skillCheck.lvl04_hasBeenInjuredBySpike = true;
 
 			// ObjectIsToTheLeft returning true sets enemyIsToTheRight, which later flips the
 			// push-back to negative x.

@@ -187,9 +187,6 @@ public class PotionBurner : ToggleObject {
 		CreateEmptyPotionBottle();
 	}
 	
-	/// <summary>
-	/// The radial light is turned on and off again in the same frame, so it ends hidden.
-	/// </summary>
 	public IEnumerator PasueAndLightBurner() {
 		CreateBuildAnimation();
 		yield return new WaitForSeconds(solveDelay);
@@ -198,10 +195,6 @@ public class PotionBurner : ToggleObject {
 		}
 		this.GetComponent<Animator>().SetBool("isActivated",true);
 		burnerIsLit = true;
-
-		if(burnerRadialLight != null) {
-			burnerRadialLight.SetActive(false);
-		}
 
 		if(potionBurnerPFX != null) {
 			potionBurnerPFX.SetActive(false);

@@ -57,8 +57,7 @@ public class SkillAccomplishedCheck : MonoBehaviour
 
 		private void CheckForSkillRequirementLevel04 ()
 		{
-				// This field is set from outside. It has to be true by the time this runs, or the
-				// goal passes.
+				// PlayerController sets this when a spike (a "BounceBack Object") hits the player.
 				if (lvl04_hasBeenInjuredBySpike == false) {
 						ToolBox.gameManager.currentLevel.SkillAccomplished = true;
 				}
