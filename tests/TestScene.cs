@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+// The tests share the engine's static state, so they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// The shared start of the tests: a fresh engine and save file, the bootstrap scene, the game booted by itself.
+public static class TestScene
+{
+	static string prefsFile;
+
+	// Resets the engine with a new save file holding savedPrefs ("key\tvalue" lines), builds the bootstrap
+	// scene and runs until the title scene is loaded and its loading has finished.
+	public static void Boot(params string[] savedPrefs)
+	{
+		if (prefsFile != null) File.Delete(prefsFile);
+		prefsFile = Path.Combine(Path.GetTempPath(), "playerprefs-" + Guid.NewGuid().ToString("N") + ".txt");
+		File.WriteAllLines(prefsFile, savedPrefs);
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+		Engine.Reset();
+		BootstrapScene.Build();
+		RunUntil(() => Application.loadedLevelName == "Title Start Scene" && !ToolBox.gameManager.isLoadingNewLevel);
+	}
+
+	// Loads a level through the game (as a door does when byDoor) and runs until its loading has finished.
+	public static void Load(string level, bool byDoor = false)
+	{
+		ToolBox.gameManager.LoadLevel(level, false, byDoor);
+		RunUntil(() => !ToolBox.gameManager.isLoadingNewLevel);
+	}
+
+	// Runs frames of 0.02 s until done holds; throws after maxSeconds.
+	public static void RunUntil(Func<bool> done, float maxSeconds = 30f)
+	{
+		for (float t = 0; !done(); t += 0.02f)
+		{
+			if (t > maxSeconds) throw new TimeoutException("condition not met in " + maxSeconds + " s");
+			Engine.Step();
+		}
+	}
+
+	// An NGUI click on an active GUI object found by name, then one frame.
+	public static void Click(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null) throw new ArgumentException("no active object " + name);
+		go.SendMessage("OnClick");
+		Engine.Step();
+	}
+}
