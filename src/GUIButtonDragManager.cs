@@ -28,7 +28,7 @@ public class GUIButtonDragManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only resets the state for this button, so the other buttons keep whatever is pressed.
+	/// Only resets the state for this button (with its processed flag, as a release does), so the other buttons keep whatever is pressed.
 	/// </summary>
 	void OnDragOut (GameObject btnObj) {
 		Debug.Log ("On Drag OUT: " + gameObject.name);
@@ -42,11 +42,11 @@ public class GUIButtonDragManager : MonoBehaviour {
 			
 		} else if (gameObject.name.ToUpper().Contains ("ACTION BUTTON")) {
 			
-			ToolBox.gameGUI.ResetJoystickState(JoystickGUIState.ACTION_PRESSED);
+			ToolBox.gameGUI.ResetJoystickState(JoystickGUIState.ACTION_PRESSED | JoystickGUIState.ACTION_PROCESSED);
 			
 		} else if (gameObject.name.ToUpper().Contains ("JUMP BUTTON")) {
 						
-			ToolBox.gameGUI.ResetJoystickState(JoystickGUIState.JUMP_PRESSED);
+			ToolBox.gameGUI.ResetJoystickState(JoystickGUIState.JUMP_PRESSED | JoystickGUIState.JUMP_PROCESSED);
 			
 		}
 	}

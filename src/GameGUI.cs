@@ -493,7 +493,6 @@ public class GameGUI : MonoBehaviour
 			StartCoroutine("FlickerPaddedRoom");
 		}
 
-		ToolBox.gameManager.isPaused = false;
 		scrollHideBtn.SetActive(false);
 		
 		storyScrollPanel.SetActive(false);
@@ -507,15 +506,17 @@ public class GameGUI : MonoBehaviour
 		storyLvl06.SetActive(false);
 
 		// A scroll opened over the pause menu returns to that menu, and the game stays paused with
-		// its music stopped. Otherwise play resumes with the saved music.
+		// the saved music back and paused. Otherwise play resumes with the saved music.
 		if(overlayingStoryScrollOnOtherPanels)
 		{
 			buttonPanel.SetActive(true);
 			levelInoPanel.SetActive(true);
-			AudioController.Stop("Tears for Toil");
+			ToolBox.gameManager.RestartSavedStateMusic();
+			AudioController.PauseAll();
 		}
 		else
 		{
+			ToolBox.gameManager.isPaused = false;
 			// force the player back to the idle state and reset the puzzle object to
 			// origin if he is holding it
 			ToolBox.gameManager.resetPuzzleObjectHintTime = true;
@@ -1591,10 +1592,7 @@ public class GameGUI : MonoBehaviour
 		{
 			PlayerPrefs.SetFloat("sfx_volume", AudioController.GetCategoryVolume("SFX"));
 		}
-		// now the volume
 		ToolBox.gameManager.RestartSavedStateMusic();
-		AudioController.SetCategoryVolume("Music", musicSlider.value);
-		AudioController.SetCategoryVolume("SFX", soundSlider.value);
 
 		// The vibration toggle is persisted as 1 or 0, the same values Start and
 		// OnPauseButtonClick read back.
@@ -1640,6 +1638,8 @@ public class GameGUI : MonoBehaviour
 		// The return to the title scene happens after 30 s whether or not the player acts.
 		yield return new WaitForSeconds(30f);
 
+		// The ending locked the GUI (Chapter01Level06Exit); the title scene takes input again.
+		canPressGUIButtons = true;
 		ToolBox.gameManager.LoadLevel("Title Start Scene", false, true);
 	}
 

@@ -14,6 +14,8 @@ public static class TestScene
 	// scene and runs until the title scene is loaded and its loading has finished.
 	public static void Boot(params string[] savedPrefs)
 	{
+		// The old scene's objects go first: GameManager saves its progress as it is destroyed.
+		Engine.Reset();
 		if (prefsFile != null) File.Delete(prefsFile);
 		prefsFile = Path.Combine(Path.GetTempPath(), "playerprefs-" + Guid.NewGuid().ToString("N") + ".txt");
 		File.WriteAllLines(prefsFile, savedPrefs);

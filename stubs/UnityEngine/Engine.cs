@@ -37,6 +37,7 @@ namespace UnityEngine
 			Application.loadedLevelName = "";
 			Physics.gravity = new Vector3(0, -9.81f, 0);
 			Social.reportedProgress.Clear();
+			Social.localUser = new Social.LocalUser();
 		}
 
 		// Wakes a scene built under inactive roots: all of them become active first, then each gets Awake and OnEnable, as a scene load does.

@@ -114,13 +114,13 @@ namespace UnityEngine
 	// The sign-in and achievements service's plain stand-in: sign-in succeeds, reported progress is recorded.
 	public static class Social
 	{
-		class LocalUser : ILocalUser
+		internal class LocalUser : ILocalUser
 		{
 			public bool authenticated { get; private set; }
 			public void Authenticate(Action<bool> callback) { authenticated = true; callback(true); }
 		}
 
-		public static ILocalUser localUser { get; } = new LocalUser();
+		public static ILocalUser localUser { get; internal set; } = new LocalUser();
 		public static Dictionary<string, double> reportedProgress = new Dictionary<string, double>();
 
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
