@@ -10,7 +10,6 @@ public class LevelChangeTests
 {
 	static GameGUI Gui { get { return ToolBox.gameGUI; } }
 	static GameManager Gm { get { return ToolBox.gameManager; } }
-	static string Music() { AudioObject m = AudioController.GetCurrentMusic(); return m == null ? null : m.audioItem.Name; }
 	static string P(string level, string key) { return "Chapter 01 Level " + level + " - " + key + "\t1"; }
 	static Level L(string level) { return Gm.levelFromString("Chapter 01 Level " + level); }
 
@@ -23,20 +22,11 @@ public class LevelChangeTests
 		TestScene.RunUntil(() => Application.loadedLevelName == "Title Start Scene" && !Gm.isLoadingNewLevel);
 	}
 
-	// A key goes down for one frame, then up.
-	static void Press(KeyCode key)
-	{
-		Input.SetKey(key, true);
-		Engine.Step();
-		Input.SetKey(key, false);
-		Engine.Step();
-	}
-
 	// The player touches a switch or pickup and presses the action key.
 	static void Use(Collider2D c)
 	{
 		ToolBox.playerInteractions.gameObject.SendMessage("OnTriggerEnter2D", c);
-		Press(KeyCode.DownArrow);
+		TestScene.Tap(KeyCode.DownArrow);
 	}
 
 	static GameObject Child(GameObject parent, string name, bool active = true)
@@ -108,7 +98,7 @@ public class LevelChangeTests
 		Assert.Same(Gm.loadingScreenLvl2, ToolBox.sceneLoadingBar.backgroundImage);
 		Assert.Same(Gm.loadingScreenLvl2, ToolBox.sceneLoadingBar.GetComponent<GUITexture>().texture);
 		Assert.False(ToolBox.sceneLoadingBar.gameObject.activeSelf);
-		Assert.Equal("Spiritual Gravity", Music());
+		Assert.Equal("Spiritual Gravity", TestScene.Music());
 		Assert.True(Gui.guiStarSlotOne.GetComponent<Renderer>().enabled && Gui.guiStarThree.GetComponent<Renderer>().enabled);
 		// saved by the level change itself, before anything shuts down
 		string saved = File.ReadAllText(PlayerPrefs.path);
@@ -175,7 +165,7 @@ public class LevelChangeTests
 		Assert.Same(Gm.previousLevel, Gm.currentLevel);
 		Assert.True(L("02").SecretFound);
 		Assert.Equal(1, PlayerPrefs.GetInt("Chapter 01 Level 02 - secretFound"));
-		Assert.Equal("Spiritual Gravity", Music());
+		Assert.Equal("Spiritual Gravity", TestScene.Music());
 
 		// outside a level (the chamber) restart is not offered: its button takes no click
 		TestScene.Load("Chapter 01 Level Chamber", true);
@@ -208,7 +198,7 @@ public class LevelChangeTests
 		Assert.False(Gm.isPaused || Gui.buttonPanel.activeSelf || Gui.resetSavePanel.activeSelf);
 		TestScene.RunUntil(() => !Gm.isLoadingNewLevel);
 		Assert.Equal("Title Start Scene", Application.loadedLevelName);
-		Assert.Equal("Pool of Thoughts", Music());
+		Assert.Equal("Pool of Thoughts", TestScene.Music());
 		Assert.False(AudioController.IsPlaying("Spiritual Gravity"));
 
 		Restart();
@@ -268,7 +258,7 @@ public class LevelChangeTests
 		Assert.Equal("Chapter 01 Level 06", Application.loadedLevelName);
 		TestScene.RunUntil(() => Application.loadedLevelName == "Title Start Scene" && !Gm.isLoadingNewLevel);
 		Assert.False(Gui.endGameMessageTextTop.activeSelf || Gui.endGameMessageTextBottom.activeSelf);
-		Assert.Equal("Pool of Thoughts", Music());
+		Assert.Equal("Pool of Thoughts", TestScene.Music());
 		// the ending's input lock is over once the title is back: the pause button works again
 		TestScene.Click("pauseButton");
 		Assert.True(Gm.isPaused);
@@ -279,7 +269,7 @@ public class LevelChangeTests
 	public void EscapeOpensExitPanelNoClosesAndResumesYesQuits()
 	{
 		TestScene.Boot();
-		Press(KeyCode.Escape);
+		TestScene.Tap(KeyCode.Escape);
 		Assert.True(Gui.exitGamePanel.activeSelf && Gm.isPaused);
 		float t = AudioController.GetCurrentMusic().audioTime;
 		Engine.Run(0.5f);
@@ -293,11 +283,11 @@ public class LevelChangeTests
 		Assert.False(Engine.quitRequested);
 
 		// Escape toggles the panel shut too
-		Press(KeyCode.Escape);
-		Press(KeyCode.Escape);
+		TestScene.Tap(KeyCode.Escape);
+		TestScene.Tap(KeyCode.Escape);
 		Assert.False(Gui.exitGamePanel.activeSelf || Gm.isPaused);
 
-		Press(KeyCode.Escape);
+		TestScene.Tap(KeyCode.Escape);
 		TestScene.Click("exitYesButton");
 		Assert.True(Engine.quitRequested);
 	}
@@ -308,11 +298,11 @@ public class LevelChangeTests
 	{
 		TestScene.Boot();
 		TestScene.Click("pauseButton");
-		Press(KeyCode.Escape);
+		TestScene.Tap(KeyCode.Escape);
 		Assert.False(Gm.isPaused || Gui.buttonPanel.activeSelf || Gui.exitGamePanel.activeSelf);
 
 		Gm.LoadLevel("Chapter 01 Level Chamber", false, true);
-		Press(KeyCode.Escape);
+		TestScene.Tap(KeyCode.Escape);
 		Assert.False(Gui.exitGamePanel.activeSelf || Gm.isPaused);
 	}
 

@@ -44,15 +44,6 @@ public class LevelObjectTests
 	static void Touch(Component c) { Player.SendMessage("OnTriggerEnter2D", c.GetComponent<Collider2D>()); }
 	static void Leave(Component c) { Player.SendMessage("OnTriggerExit2D", c.GetComponent<Collider2D>()); }
 
-	// The action key (DownArrow), pressed for a frame and released.
-	static void Act()
-	{
-		Input.SetKey(KeyCode.DownArrow, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.DownArrow, false);
-		Engine.Step();
-	}
-
 	static PuzzleObject Holding { get { return ToolBox.playerInteractions.puzzleObjectHolding; } }
 	static float Alpha(Component c) { return c.GetComponent<Renderer>().material.GetColor("_Color").a; }
 
@@ -87,22 +78,22 @@ public class LevelObjectTests
 		UnlitTorch sconce = Sconce(false);
 		Engine.Step();
 
-		Touch(torch); Act();
+		Touch(torch); TestScene.Tap();
 		Assert.Same(torch, Holding);
-		Touch(sconce); Act(); // an unlit torch lights nothing
+		Touch(sconce); TestScene.Tap(); // an unlit torch lights nothing
 		Assert.False(sconce.litTorchObj.activeSelf);
-		Touch(stove); Act();
+		Touch(stove); TestScene.Tap();
 		Assert.True(stove.openStoveObj.activeSelf && !stove.closedStoveObj.activeSelf);
-		Act(); // closing the open stove with the unlit torch in hand lights the torch instead
+		TestScene.Tap(); // closing the open stove with the unlit torch in hand lights the torch instead
 		Assert.True(stove.openStoveObj.activeSelf && !torch.radialLightFlame.activeSelf);
 		Assert.Equal(ToggleState.ACTIVE, torch.torchState);
 		Assert.Equal(CharacterState.STUNNED, ToolBox.playerController.raycastController.State);
 		Engine.Run(torch.solveDelay + 0.1f);
 		Assert.True(torch.animator.GetBool("isOnFire") && torch.radialLightFlame.activeSelf && torch.torchPointLight.activeSelf);
 
-		Touch(sconce); Act();
+		Touch(sconce); TestScene.Tap();
 		Assert.True(sconce.litTorchObj.activeSelf && !sconce.unlitTorchObj.activeSelf && sconce.platformObj.activeSelf);
-		Touch(stove); Act(); // with the torch lit the stove closes
+		Touch(stove); TestScene.Tap(); // with the torch lit the stove closes
 		Assert.True(stove.closedStoveObj.activeSelf && !stove.openStoveObj.activeSelf);
 
 		torch.SendMessage("OnTriggerEnter2D", Make("Water").GetComponent<Collider2D>());
@@ -126,22 +117,22 @@ public class LevelObjectTests
 		holder.animator.SetBool("hasTorch", true);
 		Engine.Step();
 
-		Touch(holder); Act(); // the sconce hands its torch over: it lands at the player and is taken at once
+		Touch(holder); TestScene.Tap(); // the sconce hands its torch over: it lands at the player and is taken at once
 		Assert.True(torch.gameObject.activeSelf && !holder.animator.GetBool("hasTorch"));
 		Touch(torch);
 		Assert.Same(torch, Holding);
-		Touch(lit); Act(); // a lit sconce relights a torch that is out, at once
+		Touch(lit); TestScene.Tap(); // a lit sconce relights a torch that is out, at once
 		Assert.True(torch.animator.GetBool("isOnFire") && torch.torchState == ToggleState.ACTIVE);
 
-		Leave(lit); Act(); // put down
+		Leave(lit); TestScene.Tap(); // put down
 		Assert.Null(Holding);
 		Engine.Run(1f);
-		Act(); // taken back before flameExtinguishTime: it stays lit
+		TestScene.Tap(); // taken back before flameExtinguishTime: it stays lit
 		Assert.Same(torch, Holding);
 		Engine.Run(torch.flameExtinguishTime);
 		Assert.True(torch.animator.GetBool("isOnFire"));
 
-		Act(); // left on the ground it goes out
+		TestScene.Tap(); // left on the ground it goes out
 		Engine.Run(torch.flameExtinguishTime + 0.1f);
 		Assert.Equal(ToggleState.INACTIVE, torch.torchState);
 		Assert.False(torch.animator.GetBool("isOnFire") || torch.torchPointLight.activeSelf);
@@ -167,19 +158,19 @@ public class LevelObjectTests
 		pile.shovelObj = shovel.gameObject;
 		Engine.Step();
 
-		Touch(pile); Act(); // bare hands dig nothing
-		Touch(stone); Leave(pile); Act();
+		Touch(pile); TestScene.Tap(); // bare hands dig nothing
+		Touch(stone); Leave(pile); TestScene.Tap();
 		Assert.Same(stone, Holding);
-		Touch(pile); Act(); // nor does anything but the shovel
+		Touch(pile); TestScene.Tap(); // nor does anything but the shovel
 		Assert.False(jewel.gameObject.activeSelf || pile.animator.GetBool("digInBones"));
 
-		Touch(tools); Act();
+		Touch(tools); TestScene.Tap();
 		Assert.True(shovel.gameObject.activeSelf && shovel.GetComponent<Renderer>().enabled && tools.animator.GetBool("removeShovel"));
 		Touch(shovel); // handed straight into the player's hands, the stone put down
 		Assert.Same(shovel, Holding);
 		Assert.Equal(HoldState.NOT_HELD, stone.holdState);
 
-		Touch(pile); Act();
+		Touch(pile); TestScene.Tap();
 		Assert.True(jewel.gameObject.activeSelf && jewel.GetComponent<Renderer>().enabled && pile.animator.GetBool("digInBones"));
 		Assert.True(AudioController.IsPlaying("shovel_dig_dirt"));
 	}
@@ -203,10 +194,10 @@ public class LevelObjectTests
 
 		fall(eggs[1], -5f); // a slow fall
 		fall(eggs[1], 0f);
-		Touch(eggs[2]); Act(); // the player jumps down with an egg in hand
+		Touch(eggs[2]); TestScene.Tap(); // the player jumps down with an egg in hand
 		fall(eggs[2], -8f);
 		fall(eggs[2], 0f);
-		Act();
+		TestScene.Tap();
 		Engine.Step();
 		Assert.False(eggs[1].hasBrokenEgg || eggs[2].hasBrokenEgg);
 	}
@@ -234,9 +225,9 @@ public class LevelObjectTests
 		Assert.True(tiles.activeSelf && !jewel.gameObject.activeSelf && !stand.activeSelf);
 
 		secret.SendMessage("OnTriggerEnter2D", PlayerBody);
-		Touch(jewel); Act();
+		Touch(jewel); TestScene.Tap();
 		Assert.True(ToolBox.gameManager.currentLevel.SecretFound);
-		Act(); // put down in the room
+		TestScene.Tap(); // put down in the room
 		secret.SendMessage("OnTriggerExit2D", PlayerBody);
 		secret.SendMessage("OnTriggerEnter2D", PlayerBody); // once found it is not shown again
 		Assert.True(!tiles.activeSelf && !jewel.gameObject.activeSelf && stand.activeSelf);
@@ -300,7 +291,7 @@ public class LevelObjectTests
 
 	static void Pull(Level6LeverPuzzleObject[] levers, params int[] order)
 	{
-		foreach (int n in order) { Touch(levers[n - 1]); Act(); }
+		foreach (int n in order) { Touch(levers[n - 1]); TestScene.Tap(); }
 	}
 
 	// Job 30 and issue 10 (item 4)
@@ -327,7 +318,7 @@ public class LevelObjectTests
 		Engine.Run(2.5f);
 		Assert.All(levers, l => Assert.False(l.GetComponent<Renderer>().enabled)); // faded away
 
-		Touch(orb.transform); Act(); // the warp orb now takes the player over; on level 6 one facing left arrives turned right
+		Touch(orb.transform); TestScene.Tap(); // the warp orb now takes the player over; on level 6 one facing left arrives turned right
 		Engine.Run(ToolBox.gameManager.doorCloseDelay / 2f + 0.05f);
 		Assert.Equal(40.75f, Player.transform.position.x, 3);
 		Assert.Equal(DirectionFacing.RIGHT, ToolBox.playerAnimator.currentDirectionFacing);
@@ -365,9 +356,9 @@ public class LevelObjectTests
 		ball.floatingDoorWithChainObj = Hidden("Floating Door With Chain");
 		Engine.Step();
 
-		Touch(ball); Act();
+		Touch(ball); TestScene.Tap();
 		Assert.True(ball.animator.GetBool("isBeingHeld"));
-		Touch(spot); Act();
+		Touch(spot); TestScene.Tap();
 		Assert.True(spot.buildingAnimObj.activeSelf);
 		Assert.Equal(CharacterState.STUNNED, ToolBox.playerController.raycastController.State);
 		Assert.False(ball.floatingDoorWithChainObj.activeSelf);
@@ -509,7 +500,7 @@ public class LevelObjectTests
 		Assert.False(part.GetComponent<Renderer>().enabled || part.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(1f, Alpha(ice));
 
-		Touch(ice); Act(); // carried into the fire pit it drops and melts away
+		Touch(ice); TestScene.Tap(); // carried into the fire pit it drops and melts away
 		ice.SendMessage("OnTriggerEnter2D", melt.objToTriggerFade.GetComponent<Collider2D>());
 		Assert.Null(Holding);
 		Engine.Run(melt.fadeDuration + 0.1f);
@@ -568,10 +559,10 @@ public class LevelObjectTests
 
 		Engine.Run(0.5f);
 		Assert.False(sparkle.pickupParicleEffect.activeSelf);
-		Touch(gem); Act();
+		Touch(gem); TestScene.Tap();
 		Engine.Step();
 		Assert.True(sparkle.pickupParicleEffect.activeSelf);
-		Act(); // put down: the sparkles stay
+		TestScene.Tap(); // put down: the sparkles stay
 		Assert.True(sparkle.pickupParicleEffect.activeSelf);
 
 		HashSet<int> frames = new HashSet<int>();

@@ -9,7 +9,6 @@ public class MenuTests
 	static GameGUI Gui { get { return ToolBox.gameGUI; } }
 	static GameManager Gm { get { return ToolBox.gameManager; } }
 	static float MusicTime() { return AudioController.GetCurrentMusic().audioTime; }
-	static string Music() { return AudioController.GetCurrentMusic() == null ? null : AudioController.GetCurrentMusic().audioItem.Name; }
 	static bool Shown(GameObject go) { return go.GetComponent<Renderer>().enabled; }
 
 	// A pickup the level holds (a story scroll, a jewel), touched by the player, taken with the action key.
@@ -20,10 +19,7 @@ public class MenuTests
 		Collider2D c = go.AddComponent<BoxCollider2D>();
 		go.AddComponent<PuzzleObject>();
 		ToolBox.playerInteractions.gameObject.SendMessage("OnTriggerEnter2D", c);
-		Input.SetKey(KeyCode.DownArrow, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.DownArrow, false);
-		Engine.Step();
+		TestScene.Tap();
 		return go;
 	}
 
@@ -54,7 +50,7 @@ public class MenuTests
 		Assert.False(Gui.buttonPanel.activeSelf || Gui.levelInoPanel.activeSelf);
 		Assert.True(Gui.guiStarObjectSet.activeSelf);
 		Assert.True(PlayerPrefs.HasKey("music_volume") && PlayerPrefs.HasKey("sfx_volume") && PlayerPrefs.HasKey("vibration"));
-		Assert.Equal("Pool of Thoughts", Music());
+		Assert.Equal("Pool of Thoughts", TestScene.Music());
 		t = MusicTime();
 		Engine.Run(1f);
 		Assert.True(MusicTime() > t);
@@ -207,11 +203,11 @@ public class MenuTests
 		Assert.True(Gm.currentLevel.StoryScrollFound);
 		Assert.False(scroll.activeSelf);
 		Assert.True(Gui.storyScrollPanel.activeSelf && Gui.storyLvl01.activeSelf && Gui.scrollHideBtn.activeSelf);
-		Assert.Equal("Tears for Toil", Music());
+		Assert.Equal("Tears for Toil", TestScene.Music());
 
 		TestScene.Click("scrollHideBtn");
 		Assert.False(Gui.storyScrollPanel.activeSelf || Gui.storyLvl01.activeSelf || Gui.buttonPanel.activeSelf);
-		Assert.Equal("Spiritual Gravity", Music());
+		Assert.Equal("Spiritual Gravity", TestScene.Music());
 
 		TestScene.Click("pauseButton");
 		TestScene.Click("descriptionBtn");
@@ -251,7 +247,7 @@ public class MenuTests
 		TestScene.Click("scrollBtnLvl01");
 		TestScene.Click("scrollHideBtn");
 		TestScene.Click("unPauseBtn");
-		Assert.Equal("Spiritual Gravity", Music());
+		Assert.Equal("Spiritual Gravity", TestScene.Music());
 	}
 
 	// Job 11

@@ -82,15 +82,6 @@ public class PlayerTests
 	}
 	static void Reach(Component c, string message) { c.SendMessage(message, Player.GetComponent<Collider2D>()); }
 
-	// A key pressed for one frame (the action key by default), then released for one.
-	static void Tap(KeyCode key = KeyCode.DownArrow)
-	{
-		Input.SetKey(key, true);
-		Engine.Step();
-		Input.SetKey(key, false);
-		Engine.Step();
-	}
-
 	static void Hold(KeyCode key, float seconds)
 	{
 		Input.SetKey(key, true);
@@ -114,7 +105,7 @@ public class PlayerTests
 		Assert.Equal(DirectionFacing.LEFT, ToolBox.playerAnimator.currentDirectionFacing);
 		Assert.Equal(1f, Player.transform.localScale.x);
 
-		Tap(KeyCode.Space);
+		TestScene.Tap(KeyCode.Space);
 		Assert.True(Y > y + 0.2f);
 		Assert.True(Anim.GetBool("isJumping"));
 		Engine.Run(1f);
@@ -212,7 +203,7 @@ public class PlayerTests
 		Start();
 		PuzzleObject box = Pickup("Wooden Box");
 		Touch(box);
-		Tap();
+		TestScene.Tap();
 		BounceBackObject spikes = Make<BounceBackObject>("Spikes", "BounceBack Object", 0.5f);
 		spikes.bounceVelocity = 4f;
 		spikes.stunTime = 0.5f;
@@ -289,7 +280,7 @@ public class PlayerTests
 		PuzzleObject box = Pickup("Wooden Box");
 		Rigidbody2D body = box.GetComponent<Rigidbody2D>();
 		Touch(box);
-		Tap();
+		TestScene.Tap();
 		Assert.Same(box, Pi.puzzleObjectHolding);
 		Assert.True(Pi.isHoldingPuzzleObject);
 		Assert.Same(Player.transform, box.transform.parent);
@@ -297,14 +288,14 @@ public class PlayerTests
 		Assert.True(body.isKinematic);
 
 		Hold(KeyCode.RightArrow, 0.5f);
-		Tap();
+		TestScene.Tap();
 		Assert.False(Pi.isHoldingPuzzleObject);
 		Assert.Null(Pi.puzzleObjectHolding);
 		Assert.Null(box.transform.parent);
 		Assert.Equal(HoldState.NOT_HELD, box.holdState);
 		Assert.False(body.isKinematic);
 		Assert.Equal(X + 0.3f, box.transform.position.x, 3);
-		Tap();
+		TestScene.Tap();
 		Assert.Same(box, Pi.puzzleObjectHolding);
 
 		TestScene.Load("Chapter 01 Level 02");
@@ -316,7 +307,7 @@ public class PlayerTests
 		Gui.starDisplayDuration = 1f;
 		PuzzleObject jewel = Pickup("Ice Jewel");
 		Touch(jewel);
-		Tap();
+		TestScene.Tap();
 		Assert.True(Current.SecretFound);
 		Assert.True(Pi.starAboveHeadObj.activeSelf);
 		Assert.False(Pi.starx2ImageObj.activeSelf);
@@ -333,7 +324,7 @@ public class PlayerTests
 		GameObject broken = crate.brokenCrateObj = new GameObject("Broken Crate");
 		broken.SetActive(false);
 		Touch(crate);
-		Tap();
+		TestScene.Tap();
 		Assert.True(Pi.isHoldingPuzzleObject);
 
 		Player.transform.position += new Vector3(0, -3.5f, 0); // off a ledge with it
@@ -365,14 +356,14 @@ public class PlayerTests
 
 		PuzzleObject barrel = Pickup("Barrel", "Pickup Puzzle Object EXTRA LARGE");
 		Touch(barrel);
-		Tap();
+		TestScene.Tap();
 		Assert.Equal(1.5f, Rc.movement.walkSpeed);
 		float x = X;
 		Hold(KeyCode.RightArrow, 0.5f);
 		Assert.Equal(x + 0.75f, X, 3);
 		Assert.False(stove.shinyHintPFX.activeSelf);
 
-		Tap();
+		TestScene.Tap();
 		Assert.Equal(3f, Rc.movement.walkSpeed);
 		Engine.Run(1.1f);
 		Assert.True(ToolBox.gameManager.displayHintShine);
@@ -380,7 +371,7 @@ public class PlayerTests
 
 		Touch(barrel, false);
 		Touch(stove);
-		Tap();
+		TestScene.Tap();
 		Touch(shovel); // switched on at the player
 		Engine.Step();
 		Assert.Same(shovel, Pi.puzzleObjectHolding);
@@ -398,16 +389,16 @@ public class PlayerTests
 		GameObject bars = gate.transform.GetChild(0).gameObject;
 		Engine.Step();
 		Assert.False(gate.activeSelf);
-		Tap();
+		TestScene.Tap();
 		Assert.True(gate.activeSelf && bars.activeSelf);
 		Assert.Equal(ToggleState.ACTIVE, lever.toggleState);
-		Tap();
+		TestScene.Tap();
 		Assert.False(gate.activeSelf || bars.activeSelf);
 		Assert.Equal(ToggleState.INACTIVE, lever.toggleState);
 
 		lever.isTimedLever = true;
 		lever.leverTimer = 0.5f;
-		Tap();
+		TestScene.Tap();
 		Assert.True(gate.activeSelf);
 		Assert.True(AudioController.IsPlaying("old-clock-ticking"));
 		Engine.Run(0.5f);
@@ -415,7 +406,7 @@ public class PlayerTests
 		Assert.False(AudioController.IsPlaying("old-clock-ticking"));
 
 		// Reaching the timer's stop keeps the lever pulled.
-		Tap();
+		TestScene.Tap();
 		DisableLeverTimer stop = Make<DisableLeverTimer>("Timer Stop");
 		stop.leverObj = lever;
 		Reach(stop, "OnTriggerEnter2D");
@@ -431,12 +422,12 @@ public class PlayerTests
 		TestScene.RunUntil(() => ToolBox.gameManager.levelWarpAllowed);
 		PuzzleObject key = Pickup("Locked Door Key");
 		Touch(key);
-		Tap();
+		TestScene.Tap();
 		Door plain = MakeDoor("Wood Door");
 		plain.warpToLevel = true;
 		plain.gameLevelWarpTo = "Chapter 01 Level 02";
 		Touch(plain);
-		Tap();
+		TestScene.Tap();
 		Assert.Same(key, Pi.puzzleObjectHolding);
 		Assert.Equal(ToggleState.INACTIVE, plain.toggleState);
 		Assert.True(AudioController.IsPlaying("negative"));
@@ -447,14 +438,14 @@ public class PlayerTests
 		locked.keyObj = Pickup("Locked Door Key");
 		Touch(plain, false);
 		Touch(locked);
-		Tap();
+		TestScene.Tap();
 		Assert.Same(key, Pi.puzzleObjectHolding);
 		Assert.Equal(ToggleState.INACTIVE, locked.toggleState);
 
 		Door chained = MakeDoor("Chained Door");
 		chained.doorIsLocked = chained.doorIsChained = true;
 		Touch(chained);
-		Tap();
+		TestScene.Tap();
 		Assert.Equal(ToggleState.INACTIVE, chained.toggleState);
 		Assert.True(AudioController.IsPlaying("door_chains"));
 
@@ -462,7 +453,7 @@ public class PlayerTests
 		Door near = MakeDoor("Near Door");
 		near.teleportDestDoor = far;
 		Touch(near);
-		Tap();
+		TestScene.Tap();
 		Assert.Equal(far.transform.position.x + 0.25f, X, 3);
 		Assert.Equal(ToggleState.ACTIVE, far.toggleState);
 		Engine.Run(1f);
@@ -470,9 +461,9 @@ public class PlayerTests
 		Assert.Equal(ToggleState.INACTIVE, near.toggleState);
 
 		Touch(near, false);
-		Tap(); // puts the key down
+		TestScene.Tap(); // puts the key down
 		Touch(plain);
-		Tap();
+		TestScene.Tap();
 		Assert.Equal(ToggleState.ACTIVE, plain.toggleState);
 		Assert.True(ToolBox.gameManager.isLoadingNewLevel);
 		Assert.Equal("Chapter 01 Level 02", Current.Name);
@@ -487,7 +478,7 @@ public class PlayerTests
 		WarpOrb orb = Make<WarpOrb>("Warp Orb");
 		orb.warpDestObj = dest;
 		Touch(orb);
-		Tap();
+		TestScene.Tap();
 		Engine.Run(0.5f);
 		Assert.Equal(new Vector3(6.25f, 2f, 0), Player.transform.position);
 
@@ -501,11 +492,11 @@ public class PlayerTests
 		valve.objectToToggle2.SetActive(false);
 		Touch(orb, false);
 		Touch(valve);
-		Tap();
+		TestScene.Tap();
 		Assert.True(half.activeSelf);
 		Assert.False(empty.activeSelf);
 		Assert.True(AudioController.IsPlaying("water_sewer_ambience 1"));
-		Tap();
+		TestScene.Tap();
 		Assert.True(empty.activeSelf);
 		Assert.False(half.activeSelf);
 		Assert.False(AudioController.IsPlaying("water_sewer_ambience 1"));
@@ -572,9 +563,9 @@ public class PlayerTests
 		TestScene.RunUntil(() => ToolBox.gameManager.levelWarpAllowed);
 
 		Touch(key);
-		Tap();
+		TestScene.Tap();
 		Touch(door);
-		Tap();
+		TestScene.Tap();
 		Assert.True(Current.Solved);
 		Assert.False(Pi.isHoldingPuzzleObject || key.gameObject.activeSelf); // the key is spent
 		Assert.Equal(!spoil, Current.SkillAccomplished);
@@ -617,7 +608,7 @@ public class PlayerTests
 		Engine.Run(1f);
 		Assert.False(Gui.cameraZoomedIn);
 		Assert.Equal(4f, cam.orthographicSize, 1);
-		Tap(KeyCode.Z);
+		TestScene.Tap(KeyCode.Z);
 		Engine.Run(1f);
 		Assert.True(Gui.cameraZoomedIn);
 		Assert.Equal(3f, cam.orthographicSize, 1);

@@ -40,20 +40,11 @@ public class PuzzleTests
 	static void Stay(GameObject to, GameObject other) { to.SendMessage("OnTriggerStay2D", other.GetComponent<Collider2D>()); }
 	static void Exit(GameObject to, GameObject other) { to.SendMessage("OnTriggerExit2D", other.GetComponent<Collider2D>()); }
 
-	// The action key pressed for a frame, then released.
-	static void Act()
-	{
-		Input.SetKey(KeyCode.DownArrow, true);
-		Engine.Step();
-		Input.SetKey(KeyCode.DownArrow, false);
-		Engine.Step();
-	}
-
 	// The player walks up to obj, acts (picks it up, uses the switch, or uses the carried object on it) and walks away.
 	static void Use(Component obj)
 	{
 		Enter(Player, obj.gameObject);
-		Act();
+		TestScene.Tap();
 		Exit(Player, obj.gameObject);
 	}
 
@@ -178,7 +169,7 @@ public class PuzzleTests
 
 		// Used on the broken crate: the build smoke on it, the player stunned, then the crate built again above it.
 		Enter(Player, broken.gameObject);
-		Act();
+		TestScene.Tap();
 		Assert.True(broken.buildingAnimObj.activeSelf);
 		Assert.Equal(broken.transform.position, broken.buildingAnimObj.transform.position);
 		Assert.True(Stunned());
@@ -239,7 +230,7 @@ public class PuzzleTests
 		Assert.False(lift.platform01.activeSelf || lift.platform02.activeSelf);
 
 		// The crate put down on it holds it down by itself until it leaves.
-		Act();
+		TestScene.Tap();
 		Assert.False(Hands.isHoldingPuzzleObject);
 		Stay(button, crate.gameObject);
 		Assert.True(toggle.isPressed);
@@ -272,7 +263,7 @@ public class PuzzleTests
 		// Acting there empty-handed, or standing there with the stick, does nothing.
 		Input.SetKey(KeyCode.DownArrow, true);
 		Stay(rock.gameObject, Player);
-		Act();
+		TestScene.Tap();
 		Use(stick);
 		Stay(rock.gameObject, Player);
 		Assert.False(jewel.gameObject.activeSelf);
@@ -410,7 +401,7 @@ public class PuzzleTests
 		Use(jewel);
 		Assert.True(ToolBox.gameManager.currentLevel.SecretFound);
 		Assert.True(jewel.GetComponent<Rigidbody2D>().isKinematic);
-		Act();
+		TestScene.Tap();
 		Assert.False(jewel.GetComponent<Rigidbody2D>().isKinematic);
 		Assert.Equal(0.25f, jewel.GetComponent<Rigidbody2D>().gravityScale);
 
@@ -549,7 +540,7 @@ public class PuzzleTests
 		Assert.True(burner.burnerRadialLight.activeSelf);
 
 		// Empty-handed again, the player turns the gas off and the light with it.
-		Act();
+		TestScene.Tap();
 		Use(burner);
 		Assert.False(burner.burnerIsOn || burner.burnerIsLit || burnerAnim.GetBool("isActivated"));
 		Assert.False(burner.burnerRadialLight.activeSelf);
@@ -587,7 +578,7 @@ public class PuzzleTests
 		Assert.True(AudioController.IsPlaying("negative"));
 		Assert.Same(red, Hands.puzzleObjectHolding);
 		Assert.Same(green.gameObject, burner.potionOnBurner);
-		Act();
+		TestScene.Tap();
 
 		// Yellow on green: after the delay a blue potion stands on the burner and the player holds an empty bottle.
 		Use(yellow);
@@ -608,7 +599,7 @@ public class PuzzleTests
 		Assert.Same(bottle, Hands.puzzleObjectHolding);
 		Assert.Same(blue, burner.potionOnBurner);
 		Assert.False(Stunned());
-		Act();
+		TestScene.Tap();
 
 		// Red on the blue potion makes purple, with its smoke, and another empty bottle.
 		Use(red);
@@ -623,7 +614,7 @@ public class PuzzleTests
 		Assert.NotSame(bottle, Hands.puzzleObjectHolding);
 
 		// With the gas off, the player takes the purple potion back off the burner.
-		Act();
+		TestScene.Tap();
 		Use(burner);
 		Assert.False(burner.burnerIsOn);
 		Use(burner);
@@ -657,7 +648,7 @@ public class PuzzleTests
 		Use(red);
 		Enter(sleep.gameObject, Player);
 		Assert.False(sleep.dogIsPutToSleep);
-		Act();
+		TestScene.Tap();
 		Use(purple);
 		Enter(sleep.gameObject, Player);
 		Assert.True(sleep.dogIsPutToSleep);

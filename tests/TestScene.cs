@@ -42,6 +42,22 @@ public static class TestScene
 		}
 	}
 
+	// A key pressed for one frame (the action key by default), then released for one.
+	public static void Tap(KeyCode key = KeyCode.DownArrow)
+	{
+		Input.SetKey(key, true);
+		Engine.Step();
+		Input.SetKey(key, false);
+		Engine.Step();
+	}
+
+	// The name of the music playing, or null.
+	public static string Music()
+	{
+		AudioObject m = AudioController.GetCurrentMusic();
+		return m == null ? null : m.audioItem.Name;
+	}
+
 	// An NGUI click on an active GUI object found by name, then one frame.
 	public static void Click(string name)
 	{
