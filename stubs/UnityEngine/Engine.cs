@@ -52,33 +52,27 @@ namespace UnityEngine
 			for (float t = 0; t < seconds - dt * 0.5f; t += dt) Step(dt);
 		}
 
-		static IEnumerable<MonoBehaviour> Live()
+		static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
+
+		static void Each(List<MonoBehaviour> live, string message)
 		{
-			return AllComponents().OfType<MonoBehaviour>().Where(mb => mb.enabled && mb.awoken && mb.gameObject.activeInHierarchy);
+			foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) mb.Message(message);
 		}
 
-		static void Each(string message, bool startedOnly = true)
-		{
-			foreach (MonoBehaviour mb in Live().ToList())
-				if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy && (mb.started || !startedOnly)) mb.Message(message);
-		}
-
+		// One frame: Start for new behaviours, then FixedUpdate, Update, the coroutines, LateUpdate and OnGUI.
 		public static void Step(float dt = 0.02f)
 		{
 			Time.Advance(dt);
-			foreach (MonoBehaviour mb in Live().Where(m => !m.started).ToList())
-			{
-				if (mb.destroyed || mb.started) continue;
-				mb.started = true;
-				mb.Message("Start");
-			}
-			Each("FixedUpdate");
-			Each("Update");
-			foreach (MonoBehaviour mb in Live().ToList())
+			List<MonoBehaviour> live = AllComponents().OfType<MonoBehaviour>().Where(mb => mb.awoken).ToList();
+			foreach (MonoBehaviour mb in live)
+				if (!mb.started && Runs(mb)) { mb.started = true; mb.Message("Start"); }
+			Each(live, "FixedUpdate");
+			Each(live, "Update");
+			foreach (MonoBehaviour mb in live)
 				foreach (Coroutine c in mb.routines.ToList())
-					if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy && c.Ready()) c.Step();
-			Each("LateUpdate");
-			Each("OnGUI");
+					if (Runs(mb) && c.Ready()) c.Step();
+			Each(live, "LateUpdate");
+			Each(live, "OnGUI");
 			Input.EndFrame();
 
 			foreach (KeyValuePair<Object, float> d in destroyQueue.Where(d => d.Value <= Time.time).ToList())
