@@ -13,15 +13,6 @@ public class LevelChangeTests
 	static string P(string level, string key) { return "Chapter 01 Level " + level + " - " + key + "\t1"; }
 	static Level L(string level) { return Gm.levelFromString("Chapter 01 Level " + level); }
 
-	// The game objects start again on the same save file (the game quit and started anew).
-	static void Restart(Action sceneSettings = null)
-	{
-		Engine.Reset();
-		BootstrapScene.Build();
-		if (sceneSettings != null) sceneSettings();
-		TestScene.RunUntil(() => Application.loadedLevelName == "Title Start Scene" && !Gm.isLoadingNewLevel);
-	}
-
 	// The player touches a switch or pickup and presses the action key.
 	static void Use(Collider2D c)
 	{
@@ -110,7 +101,7 @@ public class LevelChangeTests
 		Assert.False(Gui.guiStarSlotOne.GetComponent<Renderer>().enabled);
 		Assert.Same(Gm.loadingScreenLevelChamber, ToolBox.sceneLoadingBar.backgroundImage);
 
-		Restart();
+		TestScene.Restart();
 		Assert.True(L("01").Solved && L("02").Solved && L("02").SkillAccomplished && L("02").StoryScrollFound);
 		Assert.False(L("02").SecretFound || L("03").Solved);
 	}
@@ -201,7 +192,7 @@ public class LevelChangeTests
 		Assert.Equal("Pool of Thoughts", TestScene.Music());
 		Assert.False(AudioController.IsPlaying("Spiritual Gravity"));
 
-		Restart();
+		TestScene.Restart();
 		Assert.False(L("01").Solved || L("01").StoryScrollFound || L("02").SecretFound || L("05").Solved);
 	}
 
@@ -311,7 +302,7 @@ public class LevelChangeTests
 	public void TrialBuildChainsLevel3InChamberAndShowsTrialMessage()
 	{
 		TestScene.Boot(P("01", "solved"), P("01", "secretFound"), P("01", "skillAccomplished"));
-		Restart(() => Gm.isPlayingTrial = true);
+		TestScene.Restart(() => Gm.isPlayingTrial = true);
 		Assert.False(Gui.endTrialMessageText.activeSelf);
 
 		LoadChamber();
@@ -333,7 +324,7 @@ public class LevelChangeTests
 	public void BetaBuildEndsAtLevel6WarpOrb()
 	{
 		TestScene.Boot();
-		Restart(() => ToolBox.debugGUI.betaBuild = true);
+		TestScene.Restart(() => ToolBox.debugGUI.betaBuild = true);
 		WarpOrb orb = null;
 		Engine.levelLoaded = n =>
 		{

@@ -20,8 +20,16 @@ public static class TestScene
 		prefsFile = Path.Combine(Path.GetTempPath(), "playerprefs-" + Guid.NewGuid().ToString("N") + ".txt");
 		File.WriteAllLines(prefsFile, savedPrefs);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+		Restart();
+	}
+
+	// The game objects start again on the same save file (the game quit and started anew): the bootstrap
+	// scene, with sceneSettings applied as the scene would set them, runs until the title scene is loaded.
+	public static void Restart(Action sceneSettings = null)
+	{
 		Engine.Reset();
 		BootstrapScene.Build();
+		if (sceneSettings != null) sceneSettings();
 		RunUntil(() => Application.loadedLevelName == "Title Start Scene" && !ToolBox.gameManager.isLoadingNewLevel);
 	}
 
