@@ -14,6 +14,14 @@ public class CandleLightingTorch : ToggleObject
 		
 	}
 
+	/// <summary>
+	/// Deactivate simply runs Activate, so every press at the torch tries to light the candle.
+	/// </summary>
+	public override void Deactivate()
+	{
+		Activate();
+	}
+
 	public override void Activate()
 	{
 		Debug.Log("$ACTIVATE Torch$");

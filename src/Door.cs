@@ -235,8 +235,7 @@ public class Door : ToggleObject {
             }
         }
 
-        // Runs for every path that does not return early, including failed key attempts.
-        if (!ToolBox.gameManager.currentLevel.SkillAccomplished && ToolBox.gameManager.currentLevel.HasEndLevelSkillReqCheck) {
+        if (currentlyWarpingFromThisDoor && !ToolBox.gameManager.currentLevel.SkillAccomplished && ToolBox.gameManager.currentLevel.HasEndLevelSkillReqCheck) {
             if (gameObject.GetComponent<SkillAccomplishedCheck>() != null) {//make sure Skill Accompllished Check is done first
                 gameObject.GetComponent<SkillAccomplishedCheck>().CheckForPassSkillRequirement();
             }

@@ -1554,10 +1554,11 @@ public class GameGUI : MonoBehaviour
 		restartLvlBtn.GetComponent<UIButton>().isEnabled = false;
 		restartLvlBtn.GetComponent<UIButton>().isEnabled = true;
 
-		// The debug GUI is shown again only when screen controls are enabled.
+		// The debug GUI and the screen controls are shown again only when screen controls are enabled.
 		if(ToolBox.gameManager.showScreenControls)
 		{
 			ToolBox.debugGUI.guiToggle = true;
+			screenControls.SetActive(true);
 		}
 		
 		buttonPanel.SetActive(true);
@@ -1830,6 +1831,7 @@ public class GameGUI : MonoBehaviour
 		if(ToolBox.gameManager.showScreenControls)
 		{
 			ToolBox.debugGUI.guiToggle = true;
+			screenControls.SetActive(true);
 		}
 		
 		guiStarObjectSet.SetActive(true);

@@ -358,8 +358,8 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	private void OnTriggerExit2D(Collider2D colliderObj){
-		if(colliderObj.tag.ToUpper().Contains("MOVING PLATFORM") && this.gameObject.transform.parent == colliderObj){
-			colliderObj.transform.parent.DetachChildren();
+		if(this.gameObject.transform.parent == colliderObj.transform){
+			gameObject.transform.parent = null;
 		}else if(colliderObj.tag.ToUpper().Contains("LADDER PLATFORM")){
 			isStandingOnLadderPlatform = false;
 		}else if(colliderObj.tag.ToUpper().Contains("WATER")){

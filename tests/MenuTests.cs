@@ -56,6 +56,21 @@ public class MenuTests
 		Assert.True(MusicTime() > t);
 	}
 
+	// On a touch build the screen controls come back after the pause menu and after the exit panel's No.
+	[Fact]
+	public void TouchBuildScreenControlsComeBackAfterUnpauseAndTheExitPanelsNo()
+	{
+		TestScene.Boot();
+		Gm.showScreenControls = true;
+		TestScene.Click("pauseButton");
+		TestScene.Click("unPauseBtn");
+		Assert.True(Gui.screenControls.activeSelf);
+		TestScene.Tap(KeyCode.Escape);
+		Assert.False(Gui.screenControls.activeSelf);
+		TestScene.Click("exitNoButton");
+		Assert.True(Gui.screenControls.activeSelf);
+	}
+
 	[Fact]
 	public void PauseIsIgnoredWhileLoadingOrInputLockedAndClosesTheExitPanel()
 	{

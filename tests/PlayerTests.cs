@@ -255,7 +255,10 @@ public class PlayerTests
 		Engine.Run(0.5f);
 		Assert.Same(lift.transform, Player.transform.parent);
 		Assert.Equal(x + 0.5f, X, 3);
-		// Stepping onto a falling platform leaves the ride.
+		// Stepping off the platform ends the ride, and so does stepping onto a falling platform.
+		Touch(lift, false);
+		Assert.Null(Player.transform.parent);
+		Touch(lift);
 		Touch(Make("Ledge", "Falling Platform", 0f, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(TimedFallingPlatform)));
 		Assert.Null(Player.transform.parent);
 
@@ -532,7 +535,8 @@ public class PlayerTests
 
 	// Loads level 0N and builds its exit door, locked with its key and holding the skill check, and what the
 	// check watches: four rats (level 3), five eggs (5), three boxes (6); level 4's spikes report to it. With
-	// spoil, a rat is angered, the spikes touched, an egg broken by a fall or a box wet; then the key opens the door.
+	// spoil, the door is first tried without the key, then a rat is angered, the spikes touched, an egg broken by a
+	// fall or a box wet; then the key opens the door.
 	static void ExitLevel(int level, bool spoil)
 	{
 		TestScene.Load("Chapter 01 Level 0" + level);
@@ -552,6 +556,14 @@ public class PlayerTests
 			spoiler = spoiler ?? part;
 		}
 		Engine.Step();
+		TestScene.RunUntil(() => ToolBox.gameManager.levelWarpAllowed);
+		// A try at the locked door without the key settles nothing.
+		if (spoil)
+		{
+			Touch(door);
+			TestScene.Tap();
+			Touch(door, false);
+		}
 		if (spoil && level <= 4) Touch(spoiler);
 		if (spoil && level == 5)
 		{
@@ -560,7 +572,6 @@ public class PlayerTests
 			spoiler.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		}
 		if (spoil && level == 6) spoiler.SendMessage("OnTriggerEnter2D", Make("Water", "Water", 2f).GetComponent<Collider2D>());
-		TestScene.RunUntil(() => ToolBox.gameManager.levelWarpAllowed);
 
 		Touch(key);
 		TestScene.Tap();

@@ -505,6 +505,10 @@ public class PuzzleTests
 		Animator burnerAnim = burner.GetComponent<Animator>();
 		Engine.Step();
 
+		// A press at the torch with nothing to light lights nothing, and leaves the next press working.
+		Use(torch);
+		Assert.False(torch.candleRadialLight.activeSelf);
+
 		// Empty-handed at the burner the player turns the gas on.
 		Use(burner);
 		Assert.True(burner.burnerIsOn && burnerAnim.GetBool("burnerIsOn"));
