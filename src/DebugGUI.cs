@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Debug overlay that survives level loads; its fatal error label shows while guiToggle is on.
+/// Debug overlay that survives level loads, with the fatal error label.
 /// </summary>
 public class DebugGUI : MonoBehaviour
 {
@@ -12,13 +12,5 @@ public class DebugGUI : MonoBehaviour
 	void Awake()
 	{
 		DontDestroyOnLoad(gameObject);
-	}
-
-	void Update()
-	{
-		if (fatalErrorLabel != null)
-		{
-			fatalErrorLabel.enabled = guiToggle;
-		}
 	}
 }

@@ -39,7 +39,6 @@ public class SceneLoadingBar : MonoBehaviour
 		gameManager.StartMusicForNewLevel();
 		gameManager.StartCoroutine("PauseForNoLevelWarpSpam");
 		gameManager.CheckForDisplayTrialMessage();
-		ToolBox.debugGUI.guiToggle = gameManager.showScreenControls;
 		CameraFade.StartAlphaFade(Color.black, true, gameManager.levelTransitionTimer, 0f, null);
 		gameObject.SetActive(false);
 	}

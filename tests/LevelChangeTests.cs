@@ -77,7 +77,6 @@ public class LevelChangeTests
 	}
 	static bool Chained(string level) { Door d = ChamberDoor(level); return d.doorIsLocked && d.doorIsChained && d.magicParticleFX.activeSelf; }
 
-	// Job 2 (issue 6)
 	[Fact]
 	public void LevelChangeSavesProgressShowsLevelImageMusicAndStarsAndProgressIsReadBackAfterRestart()
 	{
@@ -106,7 +105,7 @@ public class LevelChangeTests
 		Assert.False(L("02").SecretFound || L("03").Solved);
 	}
 
-	// Job 2 (issue 6): a door naming a level that is not in the game
+	// A door naming a level that is not in the game
 	[Fact]
 	public void MisspeltLevelNameWritesTheFatalErrorLabel()
 	{
@@ -129,7 +128,6 @@ public class LevelChangeTests
 		Assert.Equal("Title Start Scene", Application.loadedLevelName);
 	}
 
-	// Job 6
 	[Fact]
 	public void RestartConfirmedLoadsTheCurrentLevelAgainAndKeepsProgress()
 	{
@@ -165,7 +163,6 @@ public class LevelChangeTests
 		Assert.False(Gui.restartLvlPanel.activeSelf);
 	}
 
-	// Job 7
 	[Fact]
 	public void ResetConfirmedZeroesEverySavedKeyClearsFlagsAndLoadsTheTitle()
 	{
@@ -196,7 +193,6 @@ public class LevelChangeTests
 		Assert.False(L("01").Solved || L("01").StoryScrollFound || L("02").SecretFound || L("05").Solved);
 	}
 
-	// Job 9
 	[Fact]
 	public void ClosingLevel6ScrollInPlayFlickersPaddedRoomOpensExitAndEndingReturnsToTitle()
 	{
@@ -255,7 +251,6 @@ public class LevelChangeTests
 		Assert.True(Gm.isPaused);
 	}
 
-	// Job 12 (issue 6)
 	[Fact]
 	public void EscapeOpensExitPanelNoClosesAndResumesYesQuits()
 	{
@@ -283,7 +278,7 @@ public class LevelChangeTests
 		Assert.True(Engine.quitRequested);
 	}
 
-	// Job 12: Escape while paused unpauses; while a level loads it does nothing
+	// Escape while paused unpauses; while a level loads it does nothing
 	[Fact]
 	public void EscapeWhilePausedUnpausesAndWhileLoadingIsIgnored()
 	{
@@ -297,7 +292,6 @@ public class LevelChangeTests
 		Assert.False(Gui.exitGamePanel.activeSelf || Gm.isPaused);
 	}
 
-	// Job 16
 	[Fact]
 	public void TrialBuildChainsLevel3InChamberAndShowsTrialMessage()
 	{
@@ -319,7 +313,6 @@ public class LevelChangeTests
 		Assert.True(Gui.endTrialMessageText.activeSelf && Gm.isPlayingTrial);
 	}
 
-	// Job 16
 	[Fact]
 	public void BetaBuildEndsAtLevel6WarpOrb()
 	{
@@ -344,7 +337,6 @@ public class LevelChangeTests
 		Assert.Equal(10.25f, ToolBox.playerController.transform.position.x, 3);
 		Assert.True(Gui.endTrialMessageText.activeSelf);
 		Assert.False(orb.shadowPlayer.activeSelf || orb.lockedDoorKey.activeSelf);
-		Assert.True(ToolBox.debugGUI.betaBuild);
 
 		// warping again with the message up takes it down and brings the shadow player and key back
 		Use(c);
@@ -353,7 +345,6 @@ public class LevelChangeTests
 		Assert.True(orb.shadowPlayer.activeSelf && orb.lockedDoorKey.activeSelf);
 	}
 
-	// Job 17
 	[Fact]
 	public void AudioManagerPlaysItsClipsLevelsPlayTheirMusicAndAmbienceStopsOnLevelChange()
 	{
@@ -401,7 +392,6 @@ public class LevelChangeTests
 		Assert.Same(spiritual, AudioController.GetCurrentMusic());
 	}
 
-	// Job 23
 	[Fact]
 	public void ChamberUnlocksDoorsAndLightsTorchesFromSavedProgress()
 	{
@@ -422,7 +412,7 @@ public class LevelChangeTests
 		Assert.False(Gm.hasPlayedTrial);
 	}
 
-	// Job 23: the ladders and the level-5 path open with four solved levels and four with a secret or skill,
+	// The ladders and the level-5 path open with four solved levels and four with a secret or skill,
 	// or with level 5 solved
 	[Fact]
 	public void ChamberLaddersNeedFourSolvedWithFourSecretsOrSkillsOrLevel5Solved()

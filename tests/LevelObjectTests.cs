@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 28-31: the level objects (torches and stove, levels 5 and 6, and the small level helpers), built as a
+// The level objects (torches and stove, levels 5 and 6, and the small level helpers), built as a
 // scene holds them and worked by the player through PlayerInteractions.
 public class LevelObjectTests
 {
@@ -66,7 +66,6 @@ public class LevelObjectTests
 		return sconce;
 	}
 
-	// Job 28
 	[Fact]
 	public void TorchLitAtTheStoveLightsASconceAndGoesOutInWater()
 	{
@@ -103,7 +102,6 @@ public class LevelObjectTests
 		Assert.True(torch.isUnderWater);
 	}
 
-	// Job 28
 	[Fact]
 	public void TorchFromAWallSconceRelightsAtALitOneAndGoesOutWhenLeft()
 	{
@@ -138,7 +136,6 @@ public class LevelObjectTests
 		Assert.False(torch.animator.GetBool("isOnFire") || torch.torchPointLight.activeSelf);
 	}
 
-	// Job 28
 	[Fact]
 	public void StoveToolsHandOutTheShovelThatDigsTheBonePilesJewel()
 	{
@@ -175,7 +172,6 @@ public class LevelObjectTests
 		Assert.True(AudioController.IsPlaying("shovel_dig_dirt"));
 	}
 
-	// Job 29
 	[Fact]
 	public void SnakeEggBreaksWhenItLandsAfterAFastFallThatNobodyCarried()
 	{
@@ -202,7 +198,7 @@ public class LevelObjectTests
 		Assert.False(eggs[1].hasBrokenEgg || eggs[2].hasBrokenEgg);
 	}
 
-	// Jobs 29 and 30: the secret rooms of levels 5 and 6
+	// The secret rooms of levels 5 and 6
 	[Theory]
 	[InlineData("Chapter 01 Level 05", typeof(Level5SecretRoom))]
 	[InlineData("Chapter 01 Level 06", typeof(Level6SecretRoom))]
@@ -233,7 +229,6 @@ public class LevelObjectTests
 		Assert.True(!tiles.activeSelf && !jewel.gameObject.activeSelf && stand.activeSelf);
 	}
 
-	// Job 30
 	[Fact]
 	public void Level6KeyIsHandedOverOnlyToThePlayerStandingStillAtTheSpotFacingLeft()
 	{
@@ -294,7 +289,6 @@ public class LevelObjectTests
 		foreach (int n in order) { Touch(levers[n - 1]); TestScene.Tap(); }
 	}
 
-	// Job 30 and issue 10 (item 4)
 	[Fact]
 	public void Level6LeversSolveInTheOrder312AndResetAfterAWrongOrder()
 	{
@@ -324,7 +318,6 @@ public class LevelObjectTests
 		Assert.Equal(DirectionFacing.RIGHT, ToolBox.playerAnimator.currentDirectionFacing);
 	}
 
-	// Job 30
 	[Fact]
 	public void Level6GoalFailsOnceABoxHasTouchedWater()
 	{
@@ -342,7 +335,6 @@ public class LevelObjectTests
 		Assert.False(ToolBox.gameManager.currentLevel.SkillAccomplished);
 	}
 
-	// Job 31
 	[Fact]
 	public void BallAndChainCarriedToTheFloatingDoorChainsIt()
 	{
@@ -367,7 +359,6 @@ public class LevelObjectTests
 		Assert.False(ball.gameObject.activeSelf || ToolBox.playerInteractions.isHoldingPuzzleObject);
 	}
 
-	// Job 31
 	[Fact]
 	public void PotBreaksWhenItLandsAfterAFastLongFallAndFreesTheScroll()
 	{
@@ -401,7 +392,6 @@ public class LevelObjectTests
 		Assert.True(AudioController.IsPlaying("pot_break"));
 	}
 
-	// Job 31
 	[Fact]
 	public void TimedPlatformsFallFadeAndRespawnOrBlink()
 	{
@@ -446,7 +436,6 @@ public class LevelObjectTests
 		}
 	}
 
-	// Job 31
 	[Fact]
 	public void TransitionPlatformLightsBlockPairsInTurnAndObjectsRotate()
 	{
@@ -474,7 +463,6 @@ public class LevelObjectTests
 		Assert.Equal(new[] { 350f, 10f, 0f }, gears.Select(g => (float)Math.Round((g.transform.eulerAngles.z + 360f) % 360f, 1)));
 	}
 
-	// Job 31
 	[Fact]
 	public void FadingObjectsFadeOutAndHideOrFadeIn()
 	{
@@ -516,7 +504,6 @@ public class LevelObjectTests
 		Assert.True(ToolBox.gameGUI.canPressGUIButtons);
 	}
 
-	// Job 31
 	[Fact]
 	public void ShowHideTriggersAnswerOnlyThePlayer()
 	{
@@ -541,7 +528,6 @@ public class LevelObjectTests
 		Assert.True(barrels.activeSelf && !bubbles.activeSelf);
 	}
 
-	// Job 31
 	[Fact]
 	public void PickupSparklesRandomFramesAndPausedAnimationsFollowTheGame()
 	{

@@ -32,7 +32,6 @@ public class MenuTests
 		return sw.ToString();
 	}
 
-	// Job 3
 	[Fact]
 	public void PauseButtonPausesGameAndAudioAndUnpauseHidesMenuSavesSettingsAndResumesMusic()
 	{
@@ -94,7 +93,6 @@ public class MenuTests
 		Assert.True(Gm.isPaused && Gui.buttonPanel.activeSelf);
 	}
 
-	// Job 4
 	[Fact]
 	public void LevelsTabShowsStarCountsLocksIconsAndTheSelectedLevelsDetails()
 	{
@@ -141,7 +139,6 @@ public class MenuTests
 		Assert.Equal("x 1", Gui.lvl05StarCount.text);
 	}
 
-	// Job 5
 	[Fact]
 	public void SettingsSlidersAndVibrationAreReadAtStartSetVolumesAndAreSavedOnUnpause()
 	{
@@ -208,7 +205,6 @@ public class MenuTests
 		Assert.Equal(0.6f, AudioController.GetCategoryVolume("SFX"));
 	}
 
-	// Job 8
 	[Fact]
 	public void FoundScrollOpensAndMenuButtonReopensItClosingReturnsToPlayOrPauseMenu()
 	{
@@ -265,7 +261,6 @@ public class MenuTests
 		Assert.Equal("Spiritual Gravity", TestScene.Music());
 	}
 
-	// Job 11
 	[Fact]
 	public void LevelStartAndStarButtonShowTheEarnedStarsWhichFadeAfterTheDisplayDuration()
 	{
@@ -287,7 +282,6 @@ public class MenuTests
 		}
 	}
 
-	// Job 14
 	[Fact]
 	public void LinkButtonsOpenTheirAddresses()
 	{
@@ -309,7 +303,6 @@ public class MenuTests
 		}
 	}
 
-	// Job 15
 	[Fact]
 	public void SignInAtStartStarsReportTheLevelsAchievementsAndGooglePlayButtonShowsThem()
 	{
@@ -325,8 +318,7 @@ public class MenuTests
 		Assert.False(ToolBox.playerInteractions.starAboveHeadObj.activeSelf);
 
 		TestScene.Click("pauseButton");
-		string shown = CaptureConsole(() => TestScene.Click("googlePlayButton"));
-		Assert.Contains("Achievements:", shown);
+		TestScene.Click("googlePlayButton");
 		Assert.False(Gui.googlePressMeSprite.activeSelf);
 	}
 

@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22 and 24-27 (the title scene and the puzzles of levels 1-3), with the tests of issue 7 and of issue 10 items 2
-// and 3: the scene objects built as the scene holds them, the player acting with the action key, trigger contacts sent
-// as the physics engine sends them, falls made frame by frame by setting position and velocity.
+// The title scene and the puzzles of levels 1-3: the scene objects built as the scene holds them, the player acting
+// with the action key, trigger contacts sent as the physics engine sends them, falls made frame by frame by setting
+// position and velocity.
 public class PuzzleTests
 {
 	static GameObject Player { get { return ToolBox.playerInteractions.gameObject; } }
@@ -283,27 +283,6 @@ public class PuzzleTests
 		Use(jewel);
 		Assert.True(ToolBox.gameManager.currentLevel.SecretFound);
 		Assert.Equal(100.0, Social.reportedProgress["lvl_1_Jewel_Achievement_ID"]);
-	}
-
-	[Fact]
-	public void SnakeEggDroppedFastBreaksWhenItLands()
-	{
-		Level("Chapter 01 Level 05");
-		SnakeEggBreak egg = Item<SnakeEggBreak>("Snake Egg", 0, 5);
-		egg.gameObject.AddComponent<Animator>();
-		egg.eggBreakingSound = new AudioClip("egg_break", 1f);
-		Engine.Step();
-
-		// Lowered slowly it stays whole.
-		Fall(egg, 4f, 3f);
-		Assert.False(egg.hasBrokenEgg);
-
-		// Dropped fast it breaks as it lands, and no longer presses buttons.
-		Fall(egg, 2f);
-		Assert.True(egg.hasBrokenEgg);
-		Assert.True(egg.GetComponent<Animator>().GetBool("isBroken"));
-		Assert.False(egg.objectCanPressButton);
-		Assert.True(AudioController.IsPlaying("egg_break"));
 	}
 
 	[Fact]
