@@ -46,9 +46,9 @@ public static class BootstrapScene
 		{ "leftButton rightButton actionButton jumpButton", new[] { typeof(GUIButtonDragManager) } },
 	};
 
-	// Builds the scene under inactive roots and wakes it as a scene load does; returns the roots
-	// (the loading screen among them, still inactive). The game's own references are in ToolBox.
-	public static GameObject[] Build()
+	// Builds the scene under inactive roots and wakes it as a scene load does (the loading screen stays
+	// inactive). The game's own references are in ToolBox.
+	public static void Build()
 	{
 		Application.loadedLevelName = "Pre-Game Bootstrap Scene";
 
@@ -125,7 +125,6 @@ public static class BootstrapScene
 
 		GameObject[] roots = { manager, guiRoot, player, cam, debug, audio };
 		Engine.Awaken(roots);
-		return roots.Concat(new[] { loading }).ToArray();
 	}
 
 	static GameObject Root(string name)

@@ -15,6 +15,6 @@ public enum CameraZoomState { ZOOM_IN, ZOOM_OUT, ZOOM_OUT_2X }
 public enum ZoomState { ZOOM_IN, ZOOM_OUT }
 public enum CameraYAdjust { NONE, ADJUST_UP, ADJUST_DOWN }
 public enum DirectionFacing { LEFT, RIGHT }
-public enum PlayerLifeState { ALIVE, DEAD }
+public enum PlayerLifeState { ALIVE }
 public enum HorizontalTrajectoryState { NO_HORIZONTAL_MOVEMENT, MOVING_LEFT, MOVING_RIGHT }
-public enum VerticalTrajectoryState { NO_VERTICAL_MOVEMENT, MOVING_UPWARDS, MOVING_DOWNWARDS, FALLING }
+public enum VerticalTrajectoryState { NO_VERTICAL_MOVEMENT, MOVING_UPWARDS, MOVING_DOWNWARDS }

@@ -18,12 +18,12 @@ public class LevelObjectTests
 		if (level != null) TestScene.Load(level);
 	}
 
-	// A level object: a sprite, a trigger collider and the given components.
+	// A level object: a sprite, a collider and the given components.
 	static GameObject Make(string name, params Type[] parts)
 	{
 		GameObject go = new GameObject(name);
 		go.AddComponent<SpriteRenderer>();
-		go.AddComponent<BoxCollider2D>().isTrigger = true;
+		go.AddComponent<BoxCollider2D>();
 		foreach (Type t in parts) go.AddComponent(t);
 		return go;
 	}

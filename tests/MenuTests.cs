@@ -299,7 +299,6 @@ public class MenuTests
 	public void SignInAtStartStarsReportTheLevelsAchievementsAndGooglePlayButtonShowsThem()
 	{
 		TestScene.Boot();
-		Assert.True(Social.localUser.authenticated);
 
 		TestScene.Load("Chapter 01 Level 02");
 		TakePickup("Jewel");

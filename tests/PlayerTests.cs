@@ -22,12 +22,12 @@ public class PlayerTests
 		TestScene.Boot();
 	}
 
-	// A scene object with a trigger collider and the given components, dx to the right of the player.
+	// A scene object with a collider and the given components, dx to the right of the player.
 	static GameObject Make(string name, string tag, float dx, params Type[] types)
 	{
 		GameObject go = new GameObject(name) { tag = tag };
 		go.transform.position = Player.transform.position + new Vector3(dx, 0, 0);
-		go.AddComponent<BoxCollider2D>().isTrigger = true;
+		go.AddComponent<BoxCollider2D>();
 		foreach (Type t in types) go.AddComponent(t);
 		return go;
 	}

@@ -9,7 +9,6 @@ namespace UnityEngine
 		Material ownMaterial;
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
 		public Material material { get { return ownMaterial ?? (ownMaterial = new Material()); } set { ownMaterial = value; } }
 		internal override void CloneState() { ownMaterial = ownMaterial == null ? null : ownMaterial.Copy(); }
 	}
@@ -19,10 +18,7 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
-	public class Collider2D : Behaviour
-	{
-		public bool isTrigger;
-	}
+	public class Collider2D : Behaviour { }
 
 	public class PolygonCollider2D : Collider2D { }
 	public class BoxCollider2D : Collider2D { }
@@ -45,8 +41,7 @@ namespace UnityEngine
 	// A named blank placeholder for the art.
 	public class Texture2D : Texture
 	{
-		public int width, height;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	// A named silent placeholder for a sound.
@@ -98,9 +93,7 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5f;
 		public int pixelHeight { get { return Screen.height; } }
-		public int pixelWidth { get { return Screen.width; } }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public static Camera main { get { return FindObjectOfType<Camera>(); } }
 
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{

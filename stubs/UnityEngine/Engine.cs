@@ -136,7 +136,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -177,47 +176,42 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
 			frameCount++;
 			unscaledDeltaTime = dt;
-			realtimeSinceStartup += dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 		}
 
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0; timeScale = 1f; frameCount = 0; }
+		internal static void Reset() { deltaTime = unscaledDeltaTime = time = 0; timeScale = 1f; frameCount = 0; }
 	}
 
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl
+		Escape, Space,
+		A, D, Q, S, W, Z,
+		UpArrow, DownArrow, RightArrow, LeftArrow
 	}
 
 	public static class Input
 	{
-		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 
 		// Presses or releases a key between frames (the host's keyboard).
 		public static void SetKey(KeyCode key, bool pressed)
 		{
 			if (pressed && held.Add(key)) down.Add(key);
-			if (!pressed && held.Remove(key)) up.Add(key);
+			if (!pressed) held.Remove(key);
 		}
 
-		// Unity's key names: "a".."z", "0".."9", "up", "down", "left", "right", "space", "escape", "return".
+		// Unity's key names: "a", "d", "q", "s", "w", "z", "up", "down", "left", "right", "space", "escape".
 		public static KeyCode KeyFromName(string name)
 		{
 			name = name.ToLower();
-			if (name.Length == 1 && char.IsDigit(name[0])) return KeyCode.Alpha0 + (name[0] - '0');
 			if (name == "up" || name == "down" || name == "left" || name == "right") name += "arrow";
 			KeyCode key;
 			if (Enum.TryParse(name, true, out key)) return key;
@@ -228,21 +222,17 @@ namespace UnityEngine
 		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
-		public static bool anyKey { get { return held.Count > 0; } }
 
-		internal static void EndFrame() { down.Clear(); up.Clear(); }
+		internal static void EndFrame() { down.Clear(); }
 		internal static void Reset() { held.Clear(); EndFrame(); }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, WP8Player }
+	public enum RuntimePlatform { OSXWebPlayer, WindowsWebPlayer, IPhonePlayer, Android, LinuxPlayer, WP8Player }
 
 	public static class Application
 	{
 		public static string loadedLevelName { get; set; } = "";
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isLoadingLevel { get { return Engine.pendingLevel != null; } }
 
 		// The level loads at the end of this frame.
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
@@ -260,7 +250,6 @@ namespace UnityEngine
 	{
 		public static bool quiet;
 		public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
-		public static void LogWarning(object message) { if (!quiet) Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
 	}

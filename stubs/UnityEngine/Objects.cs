@@ -53,11 +53,9 @@ namespace UnityEngine
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
-		public bool CompareTag(string t) { return owner.tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -74,7 +72,6 @@ namespace UnityEngine
 				if (mb != null && mb.awoken && gameObject.activeInHierarchy) mb.Message(value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && owner.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -146,7 +143,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -226,8 +222,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList()) if (!mb.destroyed) mb.Message(methodName, value, withArg);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		// By name, or by "a/b" path from a root object; active objects only.
 		public static GameObject Find(string name)
 		{
@@ -299,13 +293,11 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 localPosition { get { return local; } set { local = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
 		public Vector3 lossyScale { get { return parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale); } }
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
 
 		public Vector3 position
@@ -319,7 +311,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Translate(Vector3 translation) { position += translation; }
 		public void Rotate(Vector3 eulerAngles) { Vector3 e = rotation.eulerAngles + eulerAngles; rotation = Quaternion.Euler(e.x, e.y, e.z); }
 
 		// A child by name, or a "a/b" path below this transform; inactive children too.
@@ -336,7 +327,6 @@ namespace UnityEngine
 		public Transform FindChild(string name) { return Find(name); }
 
 		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
-		public bool IsChildOf(Transform p) { return this == p || (parentTransform != null && parentTransform.IsChildOf(p)); }
 
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 

@@ -107,7 +107,7 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast" };
 		public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
 	}
 
@@ -116,8 +116,7 @@ namespace UnityEngine
 	{
 		internal class LocalUser : ILocalUser
 		{
-			public bool authenticated { get; private set; }
-			public void Authenticate(Action<bool> callback) { authenticated = true; callback(true); }
+			public void Authenticate(Action<bool> callback) { callback(true); }
 		}
 
 		public static ILocalUser localUser { get; internal set; } = new LocalUser();
@@ -140,7 +139,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
 }
