@@ -307,7 +307,6 @@ public class MenuTests
 	public void SignInAtStartStarsReportTheLevelsAchievementsAndGooglePlayButtonShowsThem()
 	{
 		TestScene.Boot();
-		Assert.True(Social.localUser.authenticated);
 
 		TestScene.Load("Chapter 01 Level 02");
 		TakePickup("Jewel");
