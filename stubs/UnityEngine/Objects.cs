@@ -326,8 +326,6 @@ namespace UnityEngine
 		}
 		public Transform FindChild(string name) { return Find(name); }
 
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
-
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		internal IEnumerable<Transform> SelfAndDescendants(bool activeOnly)
