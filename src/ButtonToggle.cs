@@ -25,7 +25,7 @@ public class ButtonToggle : MonoBehaviour {
         PuzzleObject puzzleObj = colliderObj.transform.GetComponent<PuzzleObject>();//attempt to retrieve puzzle object
 
         //first check to see if colliding object is a puzzle object and can press buttons
-        if ((!isPressed && colliderObj != null && puzzleObj != null && puzzleObj.objectCanPressButton && puzzleObj.holdState != HoldState.PICKED_UP) || colliderObj.tag.ToUpper().Contains("PLAYER")) {
+        if ((colliderObj != null && puzzleObj != null && puzzleObj.objectCanPressButton && puzzleObj.holdState != HoldState.PICKED_UP) || colliderObj.tag.ToUpper().Contains("PLAYER")) {
 				
             animator.SetBool("isPressed", true);//activate button animation
 

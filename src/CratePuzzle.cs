@@ -68,7 +68,7 @@ public class CratePuzzle : PuzzleObject
 	/// </summary>
 	public void BreakCrate()
 	{
-		if (ToolBox.playerInteractions.isHoldingPuzzleObject == true)
+		if (ToolBox.playerInteractions.isHoldingPuzzleObject == true && ToolBox.playerInteractions.puzzleObjectHolding.name == name)
 		{
 			ToolBox.playerInteractions.forcingDropPuzzleObject = true;
 		}

@@ -153,8 +153,9 @@ public class FadeOutAndDestroyObj : MonoBehaviour
 				}
 			}
 			
-			// Frame steps rarely land on alpha exactly 0, so anything under 0.05 counts as done.
-			if(fadeValue < 0.05f)
+			// Frame steps rarely land on alpha exactly 0, so anything under 0.05 counts as done, and
+			// so does a fade that has run its length.
+			if(fadeValue < 0.05f || currentTime > fadeDuration)
 			{
 				// Colour is restored to full alpha before hiding so a later re-enable shows the
 				// object opaque.

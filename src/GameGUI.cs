@@ -1344,13 +1344,12 @@ public class GameGUI : MonoBehaviour
 		
 		goldLockSpriteObj.SetActive(lvl.Solved);
 		lockStarObj.SetActive(lvl.Solved);
+		// The skill info button is only shown when the level is solved.
+		skillInfoBtn.SetActive(lvl.Solved);
 
 		if(lvl.Solved)
 		{
 			counter++;
-			// The skill info button is only shown when the level is solved; it is not hidden again
-			// here.
-			skillInfoBtn.SetActive(true);
 		}
 		
 		jewelSpriteObj.SetActive(lvl.SecretFound);

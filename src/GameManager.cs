@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour
 	{
 		foreach (Level obj in gameLevelHashTable.Values)
 		{
-			if (levelName == obj.Name)
+			if (levelName.ToUpper() == obj.Name.ToUpper())
 			{
 				return obj;
 			}
@@ -234,7 +234,7 @@ public class GameManager : MonoBehaviour
 	{
 		isLoadingNewLevel = true;
 
-		if (gameLevelName.Contains("TITLE START SCREEN"))
+		if (gameLevelName.ToUpper().Contains("TITLE START SCENE"))
 		{
 			ToolBox.cameraController.trackingPlayer = false;
 		}
@@ -273,6 +273,8 @@ public class GameManager : MonoBehaviour
 			Debug.LogError("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
 			Debug.LogError("!!!!! " + messageVar + " !!!!!");
 			Debug.LogError("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
+			isLoadingNewLevel = false;
+			return;
 		}
 
 		ToolBox.gameManager.previousLevel = ToolBox.gameManager.currentLevel;

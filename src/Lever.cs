@@ -33,7 +33,10 @@ public class Lever : ToggleObject
 	{
 		// Applies the inspector start state; the flag then tracks the object's current active
 		// state.
-		objectToToggle.SetActive(objectIsActive);
+		if(objectToToggle != null)
+		{
+			objectToToggle.SetActive(objectIsActive);
+		}
 		
 		myGameObject = gameObject;
 		
@@ -89,6 +92,7 @@ public class Lever : ToggleObject
 		
 		if(isTimedLever)
 		{
+			stopTimerSound();
             leverTimerSound = AudioController.Play("old-clock-ticking", ToolBox.cameraController.transform.position);
 			StartCoroutine("PauseForLeverTimerDuration");
 		}

@@ -444,14 +444,14 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Toggles the flash every half second while stunned. The flash is switched off and the loop
-	/// rechecks the stun state with no wait in between.
+	/// Toggles the flash every half second while stunned.
 	/// </summary>
 	public IEnumerator CollideFlash(){
 		while(ToolBox.playerController.raycastController.State == CharacterState.STUNNED){
 			ToolBox.playerInteractions.playerWhiteFlash.SetActive(true);
 			yield return new WaitForSeconds(0.5f);
 			ToolBox.playerInteractions.playerWhiteFlash.SetActive(false);
+			yield return new WaitForSeconds(0.5f);
 		}
 	}
 

@@ -30,7 +30,7 @@ public class SnakeEggBreak : PuzzleObject
 
 		// A fall faster than breakVelocity (6 units/s by default) only arms the break. Falls that
 		// happen while the player is holding an egg never arm it.
-		if (Mathf.Abs (transform.GetComponent<Rigidbody2D>().velocity.y) > breakVelocity && hasBrokenEgg == false && ToolBox.playerInteractions.isHoldingPuzzleObject == false)
+		if (transform.GetComponent<Rigidbody2D>().velocity.y < -breakVelocity && hasBrokenEgg == false && ToolBox.playerInteractions.isHoldingPuzzleObject == false)
 		{
 			needsToBreak = true;
 

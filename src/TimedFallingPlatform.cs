@@ -106,9 +106,10 @@ public class TimedFallingPlatform : Platform2D
         this.fallStarted = false;
         this.currentTime = 0f;
         
-        // Switching to kinematic while moving back to spawnPoint clears the fall, then the body is
-        // made dynamic again with zero gravity so it stays put.
+        // The body is kinematic while it moves back to spawnPoint, and its fall speed is cleared,
+        // then it is made dynamic again with zero gravity so it stays put.
         this.gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
+        this.gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         this.gameObject.GetComponent<Renderer>().enabled = true;
         this.gameObject.GetComponent<BoxCollider2D>().enabled = true;
         this.gameObject.GetComponent<Rigidbody2D>().gravityScale = 0;

@@ -98,7 +98,7 @@ public class WaterPipe : ToggleObject
 		
 		
 				// Going from state 2 back to state 1. The emit particles stay on in this case.
-				if (objectToToggle != null && objectToToggle2.activeInHierarchy) {
+				if (objectToToggle != null && objectToToggle2 != null && objectToToggle2.activeInHierarchy) {
 						
 						objectToToggle.SetActive (true);
 						if (managingSuctionParticle) {

@@ -105,9 +105,9 @@ public class LevelChangeTests
 		Assert.False(L("02").SecretFound || L("03").Solved);
 	}
 
-	// A door naming a level that is not in the game
+	// A door naming a level that is not in the game leaves the player where he is; letter case alone does not matter
 	[Fact]
-	public void MisspeltLevelNameWritesTheFatalErrorLabel()
+	public void MisspeltLevelNameWritesTheFatalErrorLabelAndLetterCaseIsIgnored()
 	{
 		TestScene.Boot();
 		Engine.Run(Gm.levelWarpSpamPause);
@@ -126,6 +126,11 @@ public class LevelChangeTests
 		Assert.StartsWith("LEVEL NOT FOUND", ToolBox.debugGUI.fatalErrorLabel.text);
 		Assert.True(Gm.hasBrokenLevelWarp);
 		Assert.Equal("Title Start Scene", Application.loadedLevelName);
+		Assert.False(Gm.isLoadingNewLevel);
+		Assert.Equal("Title Start Scene", Gm.currentLevel.Name);
+
+		TestScene.Load("chapter 01 level 01");
+		Assert.Equal("Chapter 01 Level 01", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -414,6 +414,7 @@ public class LevelObjectTests
 		Engine.Run(platform.fallDelay + 0.1f);
 		Assert.Equal(platform.gravityScale, body.gravityScale);
 		go.transform.position = new Vector3(3, -4, 0); // it falls
+		body.velocity = new Vector2(0, -3f);
 		Engine.Run(1f);
 		Assert.InRange(Alpha(go.GetComponent<Renderer>()), 0.4f, 0.6f);
 		Engine.Run(0.7f);
@@ -422,6 +423,7 @@ public class LevelObjectTests
 		Assert.True(go.GetComponent<Renderer>().enabled && go.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(new Vector3(3, 1, 0), go.transform.position);
 		Assert.Equal(0f, body.gravityScale);
+		Assert.Equal(Vector2.zero, body.velocity);
 		Assert.Equal(1f, Alpha(go.GetComponent<Renderer>()));
 
 		GameObject block = Make("Blinking Block");
@@ -483,7 +485,7 @@ public class LevelObjectTests
 		ice.SendMessage("OnTriggerEnter2D", PlayerBody); // the player's touch fades only what is set to fade by it
 		Engine.Run(fade.fadeDuration / 2f);
 		Assert.InRange(Alpha(part.transform), 0.45f, 0.55f);
-		Engine.Run(fade.fadeDuration / 2f + 0.1f);
+		Engine.Step(fade.fadeDuration / 2f + 0.1f); // one long frame ends the fade too
 		Assert.False(wall.GetComponent<Renderer>().enabled || wall.GetComponent<BoxCollider2D>().enabled);
 		Assert.False(part.GetComponent<Renderer>().enabled || part.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(1f, Alpha(ice));

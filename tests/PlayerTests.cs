@@ -605,6 +605,7 @@ public class PlayerTests
 	public void CameraFollowsThePlayerZoomsOnButtonAndZKeyAndYAdjustZonesShiftAndZoomItOut()
 	{
 		Start();
+		TestScene.Load("Chapter 01 Level 01"); // the title scene's camera stays put
 		CameraController cc = ToolBox.cameraController;
 		Camera cam = cc.GetComponent<Camera>();
 		cc.zoomAdjustSpeed = 5f;
