@@ -52,16 +52,12 @@ public class AudioManager : MonoBehaviour
 
     public AudioSource Play(AudioClip clip, Transform emitter)
     {
-		AudioSource myAudioSource;
-        myAudioSource = Play(clip, emitter, 1.0f, 1.0f);
-        return myAudioSource;
+        return Play(clip, emitter, 1.0f, 1.0f);
     }
 
     public AudioSource Play(AudioClip clip, Transform emitter, float volume)
     {
-		AudioSource myAudioSource;
-        myAudioSource = Play(clip, emitter, volume, 1.0f);
-        return myAudioSource;
+        return Play(clip, emitter, volume, 1.0f);
     }
 
     public AudioSource Play(AudioClip clip, Vector3 point, float volume, float pitch)
@@ -103,21 +99,15 @@ public class AudioManager : MonoBehaviour
     // copies of above, but using the camera as the default emitter...
     public AudioSource Play(AudioClip clip)
     {
-		AudioSource myAudioSource;
-        myAudioSource = Play(clip, ToolBox.cameraController.transform.position, 1.0f, 1.0f);
-        return myAudioSource;
+        return Play(clip, ToolBox.cameraController.transform.position, 1.0f, 1.0f);
     }
     public AudioSource Play(AudioClip clip, Vector3 point)
     {
-		AudioSource myAudioSource;
-        myAudioSource = Play(clip, point, 1.0f, 1.0f);
-        return myAudioSource;
+        return Play(clip, point, 1.0f, 1.0f);
     }
     public AudioSource Play(AudioClip clip, Vector3 point, float volume)
     {
-		AudioSource myAudioSource;
-        myAudioSource = Play(clip, point, volume, 1.0f);
-        return myAudioSource;
+        return Play(clip, point, volume, 1.0f);
     }
 
    void Start()

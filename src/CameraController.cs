@@ -57,7 +57,7 @@ public class CameraController : MonoBehaviour
 		{
 	
 				// If there is no player, only the zoom is updated.
-				if ((bool)playerTransform && trackingPlayer) {
+				if (playerTransform && trackingPlayer) {
 						point = GetComponent<Camera> ().WorldToViewportPoint (playerTransform.position);	
 						// The world-space offset from the view centre to the player. Adding it to
 						// the camera position centres the player on screen.

@@ -119,7 +119,7 @@ public class PlayerController : MonoBehaviour {
 			ApplyBounceVelocity();
 		}
 		
-		// playerIsHurt is set before the knockback and never cleared by the code shown. The
+		// playerIsHurt is set before the knockback and never cleared. The
 		// zero-apex bounce call runs first, then ApplyAttackedVelocity overwrites the whole
 		// velocity with the push-back.
 		if(playerIsAttacked){
@@ -154,13 +154,13 @@ public class PlayerController : MonoBehaviour {
 			if(ToolBox.playerInteractions.isHoldingPuzzleObject){
 				if(i == 2 || i == 1){
 					if(ToolBox.playerAnimator.currentDirectionFacing == DirectionFacing.RIGHT){
-						raycastController.sides[i].distance = raycastController.sides[i].distance += ToolBox.playerInteractions.puzzleObjectHolding.additionalRaycastDistance;
+						raycastController.sides[i].distance += ToolBox.playerInteractions.puzzleObjectHolding.additionalRaycastDistance;
 					}
 				}
 				
 				if(i == 3 || i == 4){
 					if(ToolBox.playerAnimator.currentDirectionFacing == DirectionFacing.LEFT){
-						raycastController.sides[i].distance = raycastController.sides[i].distance += ToolBox.playerInteractions.puzzleObjectHolding.additionalRaycastDistance;
+						raycastController.sides[i].distance += ToolBox.playerInteractions.puzzleObjectHolding.additionalRaycastDistance;
 					}
 				}
 			}
@@ -179,13 +179,13 @@ public class PlayerController : MonoBehaviour {
 			if(ToolBox.playerInteractions.isHoldingPuzzleObject){
 				if(i == 2 || i == 1){
 					if(ToolBox.playerAnimator.currentDirectionFacing == DirectionFacing.RIGHT){
-						raycastController.sides[i].distance = raycastController.sides[i].distance += ToolBox.playerInteractions.puzzleObjectHolding.additionalRaycastDistance;
+						raycastController.sides[i].distance += ToolBox.playerInteractions.puzzleObjectHolding.additionalRaycastDistance;
 					}
 				}
 				
 				if(i == 3 || i == 4){
 					if(ToolBox.playerAnimator.currentDirectionFacing == DirectionFacing.LEFT){
-						raycastController.sides[i].distance = raycastController.sides[i].distance += ToolBox.playerInteractions.puzzleObjectHolding.additionalRaycastDistance;
+						raycastController.sides[i].distance += ToolBox.playerInteractions.puzzleObjectHolding.additionalRaycastDistance;
 					}
 				}
 			}
@@ -383,9 +383,9 @@ public class PlayerController : MonoBehaviour {
 		// A zero argument means "use the tracked apex", so an explicit apex of exactly 0 cannot be
 		// passed in and falls back to upwardTradjectoryApex.
 		if(initialUpwardApex == 0){
-			bounceSpeedPercentage = ((upwardTradjectoryApex - base.transform.position.y) / 1.5f) + bounceSpeedBoost;	
+			bounceSpeedPercentage = ((upwardTradjectoryApex - transform.position.y) / 1.5f) + bounceSpeedBoost;	
 		}else{
-			bounceSpeedPercentage = ((initialUpwardApex - base.transform.position.y) /  1.5f) + bounceSpeedBoost;
+			bounceSpeedPercentage = ((initialUpwardApex - transform.position.y) /  1.5f) + bounceSpeedBoost;
 		}
 
 		if(bounceSpeedPercentage > 1){

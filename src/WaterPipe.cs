@@ -24,7 +24,7 @@ public class WaterPipe : ToggleObject
 
 		void Start ()
 		{
-				this.myGameObject = base.gameObject;
+				myGameObject = gameObject;
 				toggleState = ToggleState.INACTIVE;
 		}
 
