@@ -68,7 +68,6 @@ public class HoldableTorch : PuzzleObject
 		yield return new WaitForSeconds(solveDelay);
 		animator.SetBool("isOnFire", true);
 		radialLightFlame.SetActive(true);
-		// Point light injection
 		if (torchPointLight != null)
 		{
 			torchPointLight.SetActive(true);

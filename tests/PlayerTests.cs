@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// The player's jobs on the booted game: movement, on-screen controls, carrying, switches, the exit door's
+// What the player does in the booted game: movement, on-screen controls, carrying, switches, the exit door's
 // skill goals and the camera. Level content is built as a scene holds it, next to the player.
 public class PlayerTests
 {
